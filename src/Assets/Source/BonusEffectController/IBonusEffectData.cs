@@ -1,0 +1,9 @@
+namespace Assets.Source.BonusEffectController
+{
+    public interface IBonusEffectData
+    {
+        bool HasAction();
+        bool BonusPhaseBegun();
+        BonusEffectAction GetAction();
+    }
+}

@@ -1,0 +1,7 @@
+public interface IEffectData
+{
+    /// <summary>
+    /// Same lookup by effect ID as IExplodeData.GetEffectView.
+    /// </summary>
+    EffectView GetEffect(string effectID);
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Build parameters read through ParametersController; BuildVersion here is an int, while
+/// ConfigRequest sends a float.
+/// </summary>
+public class ParametersScriptableData : ScriptableObject
+{
+	public int BuildVersion;
+	
+	public string BundleID;
+	
+	public string AndroidAppID;
+	
+	public string IosAppID;
+
+	public bool DevelopBuild;
+}
