@@ -1,6 +1,5 @@
 using System;
 using Assets.Source.ApplicationEventController;
-using cs.missions;
 using strange.extensions.mediation.impl;
 using System.Collections.Generic;
 using System.Linq;

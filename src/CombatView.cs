@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lanvovik.Data;
 using strange.extensions.mediation.impl;
-using Lanvovik.Command;
 using System.Collections;
 using System.Text;
 

@@ -1,22 +1,6 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Интерфейс условий
-/// </summary>
-public interface ICondition
-{
-	/// <summary>
-	/// Проверки условия
-	/// </summary>
-	bool Check(string item, int count);
-
-	/// <summary>
-	/// Проверки условия
-	/// </summary>
-	bool Check(Dictionary<string, int> items);
-}
-
-/// <summary>
 /// Условия "и"
 /// </summary>
 public class AndCondition : ICondition

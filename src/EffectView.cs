@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using Lanvovik.Command;
 using System.Collections;
 
 [RequireComponent(typeof(Animation))]

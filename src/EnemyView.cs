@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Lanvovik.Data;
 using strange.extensions.mediation.impl;
 
 /// <summary>

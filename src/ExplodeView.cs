@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Lanvovik.Data;
 using strange.extensions.mediation.impl;
 
 /// <summary>

@@ -977,7 +977,7 @@ public class FieldController : IFieldData, IFieldCommand
             // random horizontal or vertical
             horizontal = Mathf.RoundToInt(UnityEngine.Random.value) > 0;
         }
-        FieldState state = (horizontal) ? FieldState.Horizontal : FieldState.Vertical;
+        FieldState state = (horizontal) ? FieldState.HExplode : FieldState.VExplode;
 
         // local list
         List<Item> itemList;

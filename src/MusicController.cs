@@ -199,7 +199,7 @@ public class MusicController : IMusicData, IMusicListener, IMusicCommand
 		case MenuState.Map:
 			this.Play("music_default");
 			break;			
-		case MenuState.Stock:
+		case MenuState.Trailer:
 		case MenuState.Character:
 			this.PlayLocationMap();
 			break;

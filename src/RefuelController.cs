@@ -62,7 +62,7 @@ public class RefuelController : IRefuelData, IRefuelListener, IRefuelCommand
     {
         var time = new TimeSpan(0, 0, ConfigData.GetRefuelInfo().RefuelRestoreRateMinutes(), 0);
         var transportID = TransportData.GetTransportID();
-        restoreDuration = TimeSpan.FromTicks(time.Ticks / TransportData.GetRefuel(transportID));
+        restoreDuration = TimeSpan.FromTicks((long)(time.Ticks / TransportData.GetRefuel(transportID)));
     }
     private void SetCapacity()
     {

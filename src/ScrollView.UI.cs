@@ -59,3 +59,22 @@ public class UIPageIndicator : MonoBehaviour {
 		}
 	}
 }
+
+/// <summary>
+/// The page dots that ScrollView drives one page at a time. The dots look alike, so removing a
+/// page drops one dot and marks the selected page again.
+/// </summary>
+public class PageView : UIPageIndicator {
+	public void AddPage() {
+		Count = Count + 1;
+	}
+
+	public void RemovePage(int index) {
+		Count = Count - 1;
+		Page = Page;
+	}
+
+	public void SelectPage(int index) {
+		Page = index;
+	}
+}

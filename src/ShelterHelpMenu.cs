@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ShelterHelpMenu : Menu
 {
-    private readonly SaveController.SavedValue<bool> alreadyDisplayed = new SaveController.SavedValue<bool>(false, "AlreadyDisplayer.ShelterHelpMenu");
+    private readonly Assets.Source.SaveController.SavedValue<bool> alreadyDisplayed = new Assets.Source.SaveController.SavedValue<bool>(false, "AlreadyDisplayer.ShelterHelpMenu");
 
     [Inject]
     public IMenuListener MenuListener { get; set; }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lanvovik.Data;
 using strange.extensions.mediation.impl;
 
 /// <summary>

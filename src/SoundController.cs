@@ -131,42 +131,42 @@ public class SoundController : ISoundData, ISoundCommand, ISoundListener {
 	public void Play(FieldAction fieldAction) {
 		FieldState state = fieldAction.State;
 		switch (state) {
-			case FieldState.E_Swap: {
+			case FieldState.Swap: {
 				Play("sound_swap");
 				break;
 			}
 
-			case FieldState.E_PingPong: {
+			case FieldState.Pingpong: {
 				Play("sound_pingpong");
 				break;
 			}
 
-			case FieldState.F_Popup: {
+			case FieldState.Match: {
 				PlayTurn();
 				break;
 			}
 
-			case FieldState.G_Destruct: {
+			case FieldState.Pass: {
 				Play("sound_pass");
 				break;
 			}
 
-			case FieldState.G1_Gold: {
+			case FieldState.SuperBonus: {
 				Play("sound_super_bonus");
 				break;
 			}
 
-			case FieldState.G21_Success: {
+			case FieldState.Success: {
 				Play("sound_success");
 				break;
 			}
 
-			case FieldState.G22_Failed: {
+			case FieldState.Failed: {
 				Play("sound_failed");
 				break;
 			}
 
-			case FieldState.G23_Destruct: {
+			case FieldState.Destruct: {
 				Play("sound_destruct");
 				break;
 			}

@@ -79,7 +79,7 @@ public class TrailerMenu : Menu
 
         if (chestCount > 0)
         {
-            DisplayAdditive(MenuState.ChestOpen);
+            DisplayAdditive(MenuState.ChestOpenDialog);
         }
         else
         {

@@ -1,0 +1,5 @@
+// The Unity player's part: its content comes with the start.
+public static class Program {
+  public static void Main(string[] args) {
+  }
+}
