@@ -37,6 +37,13 @@ public static class ParametersController
 		}		
 	}
 
+	public static string ConfigServerAddress {
+		get {
+			LoadResources();
+			return data.Data.ConfigServerAddress;
+		}
+	}
+
 	public static bool DevelopBuild
 	{
 		get {

@@ -16,4 +16,9 @@ public class ParametersScriptableData : ScriptableObject
 	public string IosAppID;
 
 	public bool DevelopBuild;
+
+	/// <summary>
+	/// The host name of the config server that RemoteDataProvider connects to.
+	/// </summary>
+	public string ConfigServerAddress;
 }

@@ -123,13 +123,21 @@ namespace UnityEngine {
       return (T)Blank(typeof(T), name ?? typeof(T).Name, 0);
     }
 
-    public static Component Blank(Type type, string name) {
-      return Blank(type, name, 0);
+    /// <summary>A blank prefab whose serialized values come from the data first.</summary>
+    public static Component Blank(Type type, string name, JObject data = null) {
+      return Blank(type, name, 0, data);
     }
 
-    private static Component Blank(Type type, string name, int depth) {
+    private static Component Blank(Type type, string name, int depth, JObject data = null) {
       GameObject gameObject = new GameObject(name, true);
       Component component = gameObject.AddComponentSilently(type);
+      data = data ?? Resources.Data("Prefabs/" + type.Name);
+      if (data != null) {
+        foreach (JToken other in data["$components"] ?? new JArray()) {
+          gameObject.AddComponentSilently(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType((string)other)).First(t => t != null));
+        }
+        Apply(component, data);
+      }
       foreach (Component each in gameObject.components.ToList()) {
         FillBlanks(each, depth);
       }
@@ -143,7 +151,13 @@ namespace UnityEngine {
         if (field.GetValue(target) != null && !(field.GetValue(target) is Array a && a.Length == 0)) {
           continue;
         }
-        if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType())) {
+        if (type == typeof(string)) {
+          field.SetValue(target, "");
+        }
+        else if (type.IsArray && !typeof(Object).IsAssignableFrom(type.GetElementType()) || type.IsArray && type.GetElementType().IsAbstract) {
+          field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+        }
+        else if (type.IsArray) {
           Array array = Array.CreateInstance(type.GetElementType(), BlankListLength);
           for (int i = 0; i < BlankListLength; ++i) {
             array.SetValue(BlankValue(type.GetElementType(), field.Name + i, owner, depth), i);
@@ -157,8 +171,16 @@ namespace UnityEngine {
           }
           field.SetValue(target, list);
         }
+        else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
+          field.SetValue(target, Activator.CreateInstance(type));
+        }
         else if (typeof(Object).IsAssignableFrom(type)) {
           field.SetValue(target, BlankValue(type, field.Name, owner, depth));
+        }
+        else if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && depth < BlankDepth && type.GetConstructor(Type.EmptyTypes) != null) {
+          object value = Activator.CreateInstance(type);
+          FillBlanks(value, depth + 1);
+          field.SetValue(target, value);
         }
       }
     }
@@ -192,11 +214,28 @@ namespace UnityEngine {
       return blank;
     }
 
-    /// <summary>Sets the serialized values that a prefab's data file holds, by field name.</summary>
-    public static void Apply(object target, JObject data) {
+    /// <summary>
+    /// Sets the serialized values that a prefab's data file holds, by field name. A list of
+    /// components given as a list of objects gets that many blank children, each with its values.
+    /// </summary>
+    private static void Apply(Component target, JObject data) {
       foreach (JProperty property in data.Properties()) {
         FieldInfo field = SerializedFields(target.GetType()).FirstOrDefault(f => f.Name == property.Name);
-        if (field != null && !typeof(Object).IsAssignableFrom(field.FieldType)) {
+        Type element = field?.FieldType.GetElementType();
+        if (field == null) {
+          continue;
+        }
+        if (element != null && typeof(Component).IsAssignableFrom(element) && property.Value is JArray items) {
+          Array array = Array.CreateInstance(element, items.Count);
+          for (int i = 0; i < items.Count; ++i) {
+            Component child = Blank(element, field.Name + i, 1, (JObject)items[i]);
+            child.transform.parent_ = target.transform;
+            target.transform.children.Add(child.transform);
+            array.SetValue(child, i);
+          }
+          field.SetValue(target, array);
+        }
+        else if (!typeof(Object).IsAssignableFrom(field.FieldType)) {
           field.SetValue(target, property.Value.ToObject(field.FieldType));
         }
       }

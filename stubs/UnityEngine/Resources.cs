@@ -46,10 +46,8 @@ namespace UnityEngine {
         asset = (Object)Read(JToken.Parse(File.ReadAllText(file)), type, name);
       }
       else if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) {
-        Component prefab = Cloner.Blank(type == typeof(GameObject) ? typeof(Transform) : type, name);
-        if (file.EndsWith(".json") && JToken.Parse(File.ReadAllText(file)) is JObject data) {
-          Cloner.Apply(prefab, data);
-        }
+        JObject data = file.EndsWith(".json") ? JToken.Parse(File.ReadAllText(file)) as JObject : null;
+        Component prefab = Cloner.Blank(type == typeof(GameObject) ? typeof(Transform) : type, name, data);
         asset = type == typeof(GameObject) ? (Object)prefab.gameObject : prefab;
       }
       else {
@@ -58,6 +56,12 @@ namespace UnityEngine {
       asset.name = name;
       cache[key] = asset;
       return asset;
+    }
+
+    /// <summary>The JSON object of the file at the path, or null where there is none.</summary>
+    public static JObject Data(string path) {
+      string file = Find(path);
+      return file != null && file.EndsWith(".json") ? JToken.Parse(File.ReadAllText(file)) as JObject : null;
     }
 
     private static string Find(string path) {

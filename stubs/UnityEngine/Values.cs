@@ -149,6 +149,9 @@ namespace UnityEngine {
   public class AnimationCurve {
     public Keyframe[] keys;
 
+    public AnimationCurve() {
+    }
+
     public AnimationCurve(params Keyframe[] keys) {
       this.keys = keys;
     }

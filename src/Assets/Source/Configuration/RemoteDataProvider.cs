@@ -94,7 +94,7 @@ namespace Assets.Source.Configuration
 		{
 
 			// The server port depends on whether this is a develop build.
-			TcpClient client = new TcpClient("203.0.113.10", ParametersController.DevelopBuild ? 801 : 811);
+			TcpClient client = new TcpClient(ParametersController.ConfigServerAddress, ParametersController.DevelopBuild ? 801 : 811);
 			NetworkStream stream = client.GetStream();
 
 			// start handshake
