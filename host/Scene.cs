@@ -29,6 +29,7 @@ public class Scene {
 
   private readonly TextWriter output;
   private readonly MenuManager manager;
+  private readonly GameObject blocker;
   private List<MenuState> shown = new List<MenuState>();
   private bool listening;
 
@@ -50,7 +51,14 @@ public class Scene {
     Set("columns", 1);
     Set("spacing", 10f);
     Set("paths", new string[0]);
-    Set("prefabs", standing.Select(t => new PrefabObject { Prefab = Prefab(t).gameObject, RemoveCloneFromName = true }).ToArray());
+    List<Component> tools = standing.Select(Prefab).ToList();
+    // One overlay over the board and the fight takes the input while either is busy.
+    blocker = new GameObject("Blocker");
+    blocker.transform.SetParent(root.transform);
+    foreach (Component view in tools.Where(t => t is FieldView || t is CombatView)) {
+      view.GetType().GetField("blocker", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, blocker);
+    }
+    Set("prefabs", tools.Select(t => new PrefabObject { Prefab = t.gameObject, RemoveCloneFromName = true }).ToArray());
     root.SetActive(true);
   }
 
@@ -162,6 +170,10 @@ public class Scene {
 
   /// <summary>Drags from the board cell at column x, row y through its slot's pointer handlers.</summary>
   public void Swipe(int x, int y, string direction) {
+    if (blocker.activeSelf) {
+      output.WriteLine("The board is blocked");
+      return;
+    }
     UISlot slot = Engine.ActiveBehaviours().OfType<UISlot>().First(s => s.position.x == x && s.position.y == y);
     Vector2 delta = direction == "left" ? new Vector2(-1, 0) : direction == "right" ? new Vector2(1, 0)
       : direction == "up" ? new Vector2(0, 1) : new Vector2(0, -1);
@@ -178,22 +190,35 @@ public class Scene {
   }
 
   /// <summary>Every displayed screen with the values of its texts and sliders.</summary>
+  /// <summary>The standing views of the Game screen count as part of it.</summary>
   public List<string> Values() {
     List<string> lines = new List<string>();
     foreach (Menu menu in Engine.ActiveBehaviours().OfType<Menu>().Where(m => Screens.Contains(m.State))) {
-      foreach (Text text in menu.GetComponentsInChildren<Text>()) {
-        lines.Add(menu.State + "/" + PathOf(text.transform, menu.transform) + ": " + text.text);
-      }
-      foreach (Slider slider in menu.GetComponentsInChildren<Slider>()) {
-        lines.Add(menu.State + "/" + PathOf(slider.transform, menu.transform) + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
+      AddValues(lines, menu.State.ToString(), menu);
+      if (menu.State == MenuState.Game) {
+        foreach (MonoBehaviour view in Engine.ActiveBehaviours().Where(b => standing.Skip(4).Contains(b.GetType()))) {
+          AddValues(lines, "Game/" + view.name, view);
+        }
       }
     }
     return lines;
   }
 
+  private static void AddValues(List<string> lines, string prefix, Component root) {
+    foreach (Text text in root.GetComponentsInChildren<Text>()) {
+      lines.Add(prefix + "/" + PathOf(text.transform, root.transform) + ": " + text.text);
+    }
+    foreach (Slider slider in root.GetComponentsInChildren<Slider>()) {
+      lines.Add(prefix + "/" + PathOf(slider.transform, root.transform) + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
+    }
+  }
+
   private void Show() {
     output.WriteLine("Screens: " + string.Join(", ", Screens));
     Values().ForEach(output.WriteLine);
+    if (Screens.Contains(MenuState.Game)) {
+      Get<IFieldCommand>().PrintField();
+    }
   }
 
   private static string PathOf(Transform transform, Transform root) {

@@ -311,7 +311,7 @@ public class FieldController : IFieldData, IFieldCommand
     {
         int width = fieldModel.width;
         int height = fieldModel.height;
-        fieldModel.instanceIDs = new int[width, height];
+        fieldModel.instanceIDs = new int[height, width];
     }
 
     private void LoadMatchPatterns()
