@@ -221,19 +221,26 @@ namespace UnityEngine {
     private static void Apply(Component target, JObject data) {
       foreach (JProperty property in data.Properties()) {
         FieldInfo field = SerializedFields(target.GetType()).FirstOrDefault(f => f.Name == property.Name);
-        Type element = field?.FieldType.GetElementType();
         if (field == null) {
           continue;
         }
-        if (element != null && typeof(Component).IsAssignableFrom(element) && property.Value is JArray items) {
-          Array array = Array.CreateInstance(element, items.Count);
+        bool isList = field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+        Type element = isList ? field.FieldType.GetGenericArguments()[0] : field.FieldType.GetElementType();
+        if (element != null && typeof(Object).IsAssignableFrom(element) && property.Value is JArray items) {
+          IList list = isList ? (IList)Activator.CreateInstance(field.FieldType) : Array.CreateInstance(element, items.Count);
           for (int i = 0; i < items.Count; ++i) {
-            Component child = Blank(element, field.Name + i, 1, (JObject)items[i]);
+            GameObject child = element == typeof(GameObject) ? new GameObject(field.Name + i, true) : Blank(element, field.Name + i, 1, (JObject)items[i]).gameObject;
             child.transform.parent_ = target.transform;
             target.transform.children.Add(child.transform);
-            array.SetValue(child, i);
+            object value = element == typeof(GameObject) ? (object)child : child.GetComponent(element);
+            if (isList) {
+              list.Add(value);
+            }
+            else {
+              list[i] = value;
+            }
           }
-          field.SetValue(target, array);
+          field.SetValue(target, list);
         }
         else if (!typeof(Object).IsAssignableFrom(field.FieldType)) {
           field.SetValue(target, property.Value.ToObject(field.FieldType));
