@@ -41,25 +41,53 @@ public sealed class GameRun : IDisposable {
     return Scene.Values().Where(l => l.StartsWith(path + ": ")).Select(l => l.Substring(path.Length + 2)).FirstOrDefault();
   }
 
-  /// <summary>Swipes cells until one swap matches (the moves count down); false when none does.</summary>
-  public bool PlayMove() {
-    ILimitData limit = Get<ILimitData>();
-    IFieldData field = Get<IFieldData>();
-    for (int y = 0; y < field.GetHeight(); ++y) {
-      for (int x = 0; x < field.GetWidth(); ++x) {
-        foreach (string direction in new[] { "right", "down" }) {
-          if (x == field.GetWidth() - 1 && direction == "right" || y == field.GetHeight() - 1 && direction == "down") {
+  /// <summary>The board as `show` prints it: item ids by row, then column.</summary>
+  public int[][] Board() {
+    int start = Log.ToString().Length;
+    Run("show");
+    return Log.ToString().Substring(start).Split('\n').Where(l => l.StartsWith("[ "))
+      .Select(l => l.Trim('[', ']', ' ', '\r').Split(", ").Select(int.Parse).ToArray()).ToArray();
+  }
+
+  /// <summary>A swipe right or down whose swap makes (or, with matching false, makes no) line of three.</summary>
+  public static string FindSwap(int[][] board, bool matching) {
+    for (int y = 0; y < board.Length; ++y) {
+      for (int x = 0; x < board[y].Length; ++x) {
+        foreach ((int dx, int dy, string name) in new[] { (1, 0, "right"), (0, 1, "down") }) {
+          if (y + dy >= board.Length || x + dx >= board[y].Length) {
             continue;
           }
-          int before = limit.GetLimit();
-          Run("swipe " + x + " " + y + " " + direction, "wait 0.2");
-          if (limit.GetLimit() != before) {
-            return true;
+          int[][] swapped = board.Select(r => r.ToArray()).ToArray();
+          (swapped[y][x], swapped[y + dy][x + dx]) = (swapped[y + dy][x + dx], swapped[y][x]);
+          if (HasLine(swapped) == matching) {
+            return "swipe " + x + " " + y + " " + name;
           }
         }
       }
     }
+    return null;
+  }
+
+  private static bool HasLine(int[][] board) {
+    for (int y = 0; y < board.Length; ++y) {
+      for (int x = 0; x < board[y].Length; ++x) {
+        int id = board[y][x];
+        if (x + 2 < board[y].Length && board[y][x + 1] == id && board[y][x + 2] == id
+          || y + 2 < board.Length && board[y + 1][x] == id && board[y + 2][x] == id) {
+          return true;
+        }
+      }
+    }
     return false;
+  }
+
+  /// <summary>Plays matching swaps until the game is over or the moves run out.</summary>
+  public void PlayToTheEnd() {
+    for (int moves = 0; moves < 40 && !Get<IGameData>().CheckOver(); ++moves) {
+      string swap = FindSwap(Board(), true);
+      Run(swap, "wait 0.5");
+    }
+    Run("wait 1");
   }
 
   public void Dispose() {

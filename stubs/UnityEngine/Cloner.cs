@@ -175,7 +175,8 @@ namespace UnityEngine {
           field.SetValue(target, Activator.CreateInstance(type));
         }
         else if (typeof(Object).IsAssignableFrom(type)) {
-          field.SetValue(target, BlankValue(type, field.Name, owner, depth));
+          // A field named ...Prefab refers to an asset, whose blank stands outside the tree.
+          field.SetValue(target, BlankValue(type, field.Name, field.Name.EndsWith("Prefab") ? null : owner, depth));
         }
         else if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && depth < BlankDepth && type.GetConstructor(Type.EmptyTypes) != null) {
           object value = Activator.CreateInstance(type);

@@ -1,0 +1,138 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Jobs 5 to 11: a mission from its start to its end.</summary>
+public class PlayTests {
+  /// <summary>A new player's first mission, started from the Mission screen on a repeatable board.</summary>
+  private static GameRun StartMission() {
+    UnityEngine.Random.InitState(7);
+    GameRun game = new GameRun();
+    game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
+    return game;
+  }
+
+  [Fact]
+  public void StartingAMissionTakesFuelAndSetsUpTheGame() {
+    using (GameRun game = StartMission()) {
+      string log = game.Log.ToString();
+      Assert.True(log.IndexOf("Displayed Loading") < log.IndexOf("Displayed Game"));
+      Assert.Equal(new[] { MenuState.Game }, game.Scene.Screens);
+      Assert.Equal(8, game.Get<IPlayerData>().GetFuel());
+      Assert.Equal("20", game.Value("Game/LimitView/limit"));
+      Assert.Equal("0/6", game.Value("Game/ProgressView/taskContainer/taskPrefab(Clone)/label"));
+      Assert.Equal("40", game.Value("Game/CombatView/enemyHealth"));
+      Assert.Equal(8, game.Board().Length);
+      Assert.Null(GameRun.FindSwap(game.Board(), false) == null ? "no swap" : null);
+    }
+  }
+
+  [Fact]
+  public void TooLittleFuelOpensTheFuelAlert() {
+    using (GameRun game = new GameRun()) {
+      game.Get<IPlayerCommand>().RemoveFuel(9);
+      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame");
+      Assert.Equal(new[] { MenuState.Mission, MenuState.FuelAlert }, game.Scene.Screens);
+      Assert.Equal(1, game.Get<IPlayerData>().GetFuel());
+    }
+  }
+
+  [Fact]
+  public void MatchingSwapCountsAMoveAndANonMatchingSwapSwapsBack() {
+    using (GameRun game = StartMission()) {
+      int[][] board = game.Board();
+      game.Run(GameRun.FindSwap(board, false), "wait 0.5");
+      Assert.Equal(board, game.Board());
+      Assert.Equal(20, game.Get<ILimitData>().GetLimit());
+
+      game.Run(GameRun.FindSwap(board, true), "wait 0.5");
+      Assert.NotEqual(board, game.Board());
+      Assert.Equal(19, game.Get<ILimitData>().GetLimit());
+      Assert.True(game.Get<IResourceData>().GetExp() > 0);
+      Assert.Null(GameRun.FindSwap(game.Board(), true) == null ? "stuck" : null);
+    }
+  }
+
+  [Fact]
+  public void MatchesAttackTheEnemyAndTheEnemyAttacksBack() {
+    using (GameRun game = StartMission()) {
+      bool playerHit = false;
+      bool enemyHit = false;
+      for (int moves = 0; moves < 8 && !game.Get<IGameData>().CheckOver(); ++moves) {
+        game.Run(GameRun.FindSwap(game.Board(), true), "wait 1");
+        playerHit |= Bar(game, "playerHealth") < 100 || Bar(game, "playerDurability") < 50;
+        enemyHit |= Bar(game, "enemyHealth") < 40 || Bar(game, "enemyDurability") < 10;
+      }
+      Assert.True(playerHit);
+      Assert.True(enemyHit);
+    }
+  }
+
+  private static float Bar(GameRun game, string name) {
+    return float.Parse(game.Value("Game/CombatView/" + name) ?? "1000", System.Globalization.CultureInfo.InvariantCulture);
+  }
+
+  [Fact]
+  public void WonMissionGivesItsRewardsKeepsItsSkullsAndUnlocksTheNext() {
+    using (GameRun game = StartMission()) {
+      game.Get<IPlayerCommand>().AddDamage(200);
+      int money = game.Get<IPlayerData>().GetMoney();
+      game.PlayToTheEnd();
+
+      IResourceData tally = game.Get<IResourceData>();
+      Assert.Equal(new[] { MenuState.Win, MenuState.MoneyReward }, game.Scene.Screens.Take(2));
+      Assert.Equal(tally.GetMoney().ToString(), game.Value("Win/moneyReward"));
+      Assert.True(tally.GetSkull() > 0);
+      Assert.Equal(money + tally.GetMoney() + 50 + 100, game.Get<IPlayerData>().GetMoney());
+      Assert.Equal(tally.GetExp(), game.Get<IPlayerData>().GetExp());
+      Assert.Equal(tally.GetSkull(), game.Get<IMissionData>().GetSkull("mission_1_1"));
+      Assert.Equal(tally.GetExp(), game.Get<IMissionData>().GetScore("mission_1_1"));
+      Assert.True(game.Get<IMissionData>().CheckUnlock("mission_1_2"));
+      Assert.Equal(2, game.Get<IPlayerData>().GetLevel());
+    }
+  }
+
+  [Fact]
+  public void OutOfMovesLosesAndARevivePaidInMoneyGivesMovesBack() {
+    using (GameRun game = StartMission()) {
+      game.Get<ILimitCommand>().Remove(19);
+      game.Run(GameRun.FindSwap(game.Board(), true), "wait 1");
+      Assert.Equal(MenuState.Lose, game.Scene.Screens.Last());
+      Assert.True(game.Get<IGameData>().CheckLimitExpire());
+
+      int money = game.Get<IPlayerData>().GetMoney();
+      game.Run("tap LoseMenu.Revive", "tap ReviveMenu.Revive", "wait 1");
+      Assert.Equal(money - 50, game.Get<IPlayerData>().GetMoney());
+      Assert.Equal(5, game.Get<ILimitData>().GetLimit());
+      Assert.Contains(MenuState.Game, game.Scene.Screens);
+      Assert.False(game.Get<IGameData>().CheckOver());
+    }
+  }
+
+  [Fact]
+  public void ReviveWithoutTheMoneyShowsTheAlert() {
+    using (GameRun game = StartMission()) {
+      game.Get<IPlayerCommand>().RemoveMoney(1000);
+      game.Get<ILimitCommand>().Remove(19);
+      game.Run(GameRun.FindSwap(game.Board(), true), "wait 1", "tap LoseMenu.Revive", "tap ReviveMenu.Revive");
+      Assert.Equal(MenuState.MoneyAlert, game.Scene.Screens.Last());
+      Assert.True(game.Get<IGameData>().CheckOver());
+    }
+  }
+
+  [Fact]
+  public void PauseStopsGameTimeAndRestartStartsTheSameMissionAgain() {
+    using (GameRun game = StartMission()) {
+      game.Run("tap GameMenu.DisplayPause");
+      Assert.Equal(0f, UnityEngine.Time.timeScale);
+      game.Run("tap PauseMenu.ClosePause");
+      Assert.Equal(1f, UnityEngine.Time.timeScale);
+      game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.RestartMission");
+      Assert.Equal(new[] { MenuState.Mission }, game.Scene.Screens);
+      Assert.Equal(1f, UnityEngine.Time.timeScale);
+      game.Run("tap MissionMenu.DisplayGame", "wait 1");
+      Assert.Equal(6, game.Get<IPlayerData>().GetFuel());
+      Assert.Equal("mission_1_1", game.Get<IGameData>().GetMissionID());
+      Assert.Equal(20, game.Get<ILimitData>().GetLimit());
+    }
+  }
+}
