@@ -41,6 +41,13 @@ public sealed class GameRun : IDisposable {
     return Scene.Values().Where(l => l.StartsWith(path + ": ")).Select(l => l.Substring(path.Length + 2)).FirstOrDefault();
   }
 
+  /// <summary>Flicks the scroll list of the screen one page on (or back, with -1), as a drag does.</summary>
+  public void Flick<TMenu>(int pages = 1) where TMenu : Menu {
+    UnityEngine.Engine.ActiveBehaviours().OfType<TMenu>().First().GetComponentsInChildren<UIScrollCenter>()[0]
+      .OnEndDrag(new UnityEngine.EventSystems.PointerEventData { delta = new UnityEngine.Vector2(-1000 * pages, 0) });
+    Run("wait 0.5");
+  }
+
   /// <summary>The board as `show` prints it: item ids by row, then column.</summary>
   public int[][] Board() {
     int start = Log.ToString().Length;
