@@ -48,4 +48,42 @@ public class ShopTests {
       Assert.Equal(money + 50, player.GetMoney());
     }
   }
+
+  [Fact]
+  public void AnOpenedChestIsSpentAndGivesItsPrize() {
+    using (GameRun game = InShelter()) {
+      UnityEngine.Random.InitState(3);
+      game.Get<IChestCommand>().AddChests(1);
+      IPlayerData player = game.Get<IPlayerData>();
+      int money = player.GetMoney(), vimers = player.GetVimers(), fuel = player.GetFuel(), points = game.Get<IUpgradeData>().GetPoints();
+      game.Run("tap ShelterMenu.DisplayTrailer", "tap TrailerHelpMenu.CloseTrailerHelp", "tap TrailerMenu.DisplayChest");
+      Assert.Equal(MenuState.ChestOpenDialog, game.Scene.Screens.Last());
+      game.Run("tap ChestOpenMenu.ScreenTap", "wait 0.5");
+
+      IChestData chest = game.Get<IChestData>();
+      Assert.Equal(0, chest.ChestCount);
+      int gained = chest.LastID == "money" ? player.GetMoney() - money : chest.LastID == "vimers" ? player.GetVimers() - vimers
+        : chest.LastID == "fuel" ? player.GetFuel() - fuel : chest.LastID == "levelPoint" ? game.Get<IUpgradeData>().GetPoints() - points
+        : chest.LastID == "chest" ? chest.ChestCount : game.Get<IBoostData>().CheckOwned(chest.LastID) ? 1 : 0;
+      Assert.Equal(chest.LastCount, gained);
+    }
+  }
+
+  [Fact]
+  public void SpentPointsRaiseTheStatOnSaveAndClearGivesThemBack() {
+    using (GameRun game = InShelter()) {
+      IPlayerData player = game.Get<IPlayerData>();
+      IUpgradeData upgrade = game.Get<IUpgradeData>();
+      int points = upgrade.GetPoints();
+      int health = player.GetHealth();
+      game.Run("tap ShelterMenu.DisplayCharacter", "tap CharacterHelpMenu.CloseCharacterHelpMenu", "tap CharacterMenu.DisplayUpgrade");
+      game.Run("tap UpgradeMenu.AddHealthPoint", "tap UpgradeMenu.AddHealthPoint", "tap UpgradeMenu.SavePoints");
+      Assert.Equal(health + 10, player.GetHealth());
+      Assert.Equal(points - 2, upgrade.GetPoints());
+
+      game.Run("tap UpgradeMenu.AddDamagePoint", "tap UpgradeMenu.ClearPoints");
+      Assert.Equal(points - 2, upgrade.GetPoints());
+      Assert.Equal(health + 10, player.GetHealth());
+    }
+  }
 }
