@@ -24,7 +24,7 @@ public class Scene {
     typeof(Assets.Source.ApplicationEventController.ApplicationEventManager), typeof(SoundManager),
     typeof(MusicManager), typeof(LocalizedTextHub), typeof(FieldView), typeof(CombatView),
     typeof(LimitView), typeof(ProgressView), typeof(ExplodeView), typeof(WowView),
-    typeof(Assets.Source.Menu.GameMenu.BonusEffectView),
+    typeof(Assets.Source.Menu.GameMenu.BonusEffectView), typeof(AppsFlyerTrackerCallbacks),
   };
 
   private readonly TextWriter output;
@@ -196,7 +196,7 @@ public class Scene {
     foreach (Menu menu in Engine.ActiveBehaviours().OfType<Menu>().Where(m => Screens.Contains(m.State))) {
       AddValues(lines, menu.State.ToString(), menu);
       if (menu.State == MenuState.Game) {
-        foreach (MonoBehaviour view in Engine.ActiveBehaviours().Where(b => standing.Skip(4).Contains(b.GetType()))) {
+        foreach (MonoBehaviour view in Engine.ActiveBehaviours().Where(b => standing.Skip(4).Take(7).Contains(b.GetType()))) {
           AddValues(lines, "Game/" + view.name, view);
         }
       }

@@ -121,7 +121,7 @@ public class GameCenterController : IGameCenterData, IGameCenterListener, IGameC
 
     private void LoadAndroidPlatform()
     {
-        platform = new GameCenterPlatformAndroid();
+        platform = new GameCenterPlatformAndroid(scriptableData.Data.LeaderboardIDAndroid);
     }
 
     private void LoadDefaultPlatform()

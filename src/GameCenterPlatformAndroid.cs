@@ -8,6 +8,8 @@ public class GameCenterPlatformAndroid : IGameCenterPlatform
 {
     private const string RATE_US_URL = "https://play.google.com/store/apps/details?id=com.melvifen.missionz";
 
+    private readonly string leaderboardID;
+
     private event GameDelegate authenticated = delegate { };
     public event GameDelegate onAuth
     {
@@ -19,6 +21,11 @@ public class GameCenterPlatformAndroid : IGameCenterPlatform
         {
             authenticated -= value;
         }
+    }
+
+    public GameCenterPlatformAndroid(string leaderboardID)
+    {
+        this.leaderboardID = leaderboardID;
     }
 
     public bool IsAuthenicated
@@ -58,7 +65,7 @@ public class GameCenterPlatformAndroid : IGameCenterPlatform
 
     public void ReportScore(long score)
     {
-        PlayGamesPlatform.Instance.ReportScore(score, "YOUR_LEADERBOARD_ID", (success) => { });
+        PlayGamesPlatform.Instance.ReportScore(score, leaderboardID, (success) => { });
     }
 
     public void SubmitAchievement(string id)

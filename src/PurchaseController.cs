@@ -276,6 +276,8 @@ public class PurchaseController : IPurchaseData, IPurchaseCommand, IPurchaseList
 
             PlayerCommand.AddFuel(GetFuel(purchaseID));
             ChestCommand.AddChests(GetChest(purchaseID));
+            PlayerCommand.AddMoney(GetMoney(purchaseID));
+            PlayerCommand.AddVimers(GetVimers(purchaseID));
         }
     }
     private void OnSuccessPurchase()
@@ -286,6 +288,8 @@ public class PurchaseController : IPurchaseData, IPurchaseCommand, IPurchaseList
 
         PlayerCommand.AddFuel(GetFuel(purchaseID));
         ChestCommand.AddChests(GetChest(purchaseID));
+        PlayerCommand.AddMoney(GetMoney(purchaseID));
+        PlayerCommand.AddVimers(GetVimers(purchaseID));
 
         onSuccessAction();
     }

@@ -52,7 +52,14 @@ public class AndroidInAppPurchaseManager {
   private static int orders;
   private bool nextPaid;
 
-  public static AndroidInAppPurchaseManager Client { get; } = new AndroidInAppPurchaseManager();
+  static AndroidInAppPurchaseManager() {
+    Engine.Resetting += () => {
+      Client = new AndroidInAppPurchaseManager();
+      ActionBillingSetupFinished = delegate { };
+    };
+  }
+
+  public static AndroidInAppPurchaseManager Client { get; private set; } = new AndroidInAppPurchaseManager();
   public static event Action<BillingResult> ActionBillingSetupFinished = delegate { };
 
   public event Action<BillingResult> ActionRetrieveProducsFinished = delegate { };

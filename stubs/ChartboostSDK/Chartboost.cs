@@ -26,6 +26,13 @@ namespace ChartboostSDK {
 
     public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
+    static Chartboost() {
+      Engine.Resetting += () => {
+        cached.Clear();
+        didCompleteRewardedVideo = null;
+      };
+    }
+
     public static void cacheInterstitial(CBLocation location) {
       cached.Add(location);
     }

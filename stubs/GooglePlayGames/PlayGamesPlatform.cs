@@ -8,7 +8,11 @@ namespace GooglePlayGames {
   public class PlayGamesPlatform {
     private bool authenticated;
 
-    public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
+    static PlayGamesPlatform() {
+      Engine.Resetting += () => Instance = new PlayGamesPlatform();
+    }
+
+    public static PlayGamesPlatform Instance { get; private set; } = new PlayGamesPlatform();
 
     public static PlayGamesPlatform Activate() {
       Debug.Log("[PlayGames] Activate");

@@ -14,6 +14,10 @@ namespace UnityEngine {
     public const int BlankListLength = 3;
     private const int BlankDepth = 4;
 
+    private static Type TypeNamed(string name) {
+      return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).First(t => t != null);
+    }
+
     internal static GameObject GameObjectOf(Object obj) {
       return obj is GameObject g ? g : ((Component)obj).gameObject;
     }
@@ -134,7 +138,7 @@ namespace UnityEngine {
       data = data ?? Resources.Data("Prefabs/" + type.Name);
       if (data != null) {
         foreach (JToken other in data["$components"] ?? new JArray()) {
-          gameObject.AddComponentSilently(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType((string)other)).First(t => t != null));
+          gameObject.AddComponentSilently(TypeNamed((string)other));
         }
         Apply(component, data);
       }
@@ -230,10 +234,12 @@ namespace UnityEngine {
         if (element != null && typeof(Object).IsAssignableFrom(element) && property.Value is JArray items) {
           IList list = isList ? (IList)Activator.CreateInstance(field.FieldType) : Array.CreateInstance(element, items.Count);
           for (int i = 0; i < items.Count; ++i) {
-            GameObject child = element == typeof(GameObject) ? new GameObject(field.Name + i, true) : Blank(element, field.Name + i, 1, (JObject)items[i]).gameObject;
+            // An element may name its own type ("$type"), for a list of an abstract type.
+            Type type = items[i]["$type"] != null ? TypeNamed((string)items[i]["$type"]) : element;
+            GameObject child = element == typeof(GameObject) ? new GameObject(field.Name + i, true) : Blank(type, field.Name + i, 1, (JObject)items[i]).gameObject;
             child.transform.parent_ = target.transform;
             target.transform.children.Add(child.transform);
-            object value = element == typeof(GameObject) ? (object)child : child.GetComponent(element);
+            object value = element == typeof(GameObject) ? (object)child : child.GetComponent(type);
             if (isList) {
               list.Add(value);
             }

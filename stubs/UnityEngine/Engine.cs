@@ -15,13 +15,17 @@ namespace UnityEngine {
     private static readonly List<Object> pendingDestroy = new List<Object>();
     private static readonly List<Action> posted = new List<Action>();
 
-    /// <summary>Runs the action at the start of the next frame (an answer from outside the game).</summary>
+    /// <summary>Runs the action in the next frame, before Update (an answer from outside the game).</summary>
     public static void Post(Action action) {
       posted.Add(action);
     }
 
+    /// <summary>Raised by Reset, so that outside services forget the previous run too.</summary>
+    public static event Action Resetting = delegate { };
+
     /// <summary>Forgets every object, the clock and the time scale: a new run of the player.</summary>
     public static void Reset() {
+      Resetting();
       scene.Clear();
       awake.Clear();
       started.Clear();
@@ -47,13 +51,13 @@ namespace UnityEngine {
       Time.Advance(deltaTime);
       List<Action> actions = posted.ToList();
       posted.Clear();
-      actions.ForEach(action => action());
       foreach (MonoBehaviour behaviour in ActiveBehaviours()) {
         if (!started.Contains(behaviour) && IsLive(behaviour)) {
           started.Add(behaviour);
           Call(behaviour, "Start");
         }
       }
+      actions.ForEach(action => action());
       foreach (MonoBehaviour behaviour in ActiveBehaviours()) {
         if (started.Contains(behaviour) && IsLive(behaviour)) {
           Call(behaviour, "Update");

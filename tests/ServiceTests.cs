@@ -1,0 +1,59 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Jobs 18 to 21: packs, ads, sign-in and analytics, on their stand-ins.</summary>
+public class ServiceTests {
+  [Fact]
+  public void PacksAreListedAnUnpaidAnswerGrantsNothingAndAPaidOneGrantsThePack() {
+    using (GameRun game = new GameRun()) {
+      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayMap", "tap MapMenu.DisplayIAP", "wait 0.5");
+      Assert.Equal(MenuState.Purchase, game.Scene.Screens.Last());
+      Assert.Contains(game.Scene.Values(), v => v.EndsWith(": Starter pack"));
+      IPlayerData player = game.Get<IPlayerData>();
+      int money = player.GetMoney(), vimers = player.GetVimers();
+
+      game.Run("tap PurchaseView#1.OnClick", "wait 0.5");
+      Assert.Contains("[Billing] Purchase com.game.starter_pack unpaid", game.Log.ToString());
+      Assert.Equal((money, vimers, 0), (player.GetMoney(), player.GetVimers(), game.Get<IChestData>().ChestCount));
+      Assert.Empty(game.Get<IPurchaseData>().GetPurchaseIDs());
+
+      AndroidInAppPurchaseManager.Client.AnswerNextPurchasePaid();
+      game.Run("tap PurchaseView#1.OnClick", "wait 0.5");
+      Assert.Equal((money + 500, vimers + 50, 2), (player.GetMoney(), player.GetVimers(), game.Get<IChestData>().ChestCount));
+      Assert.Equal(MenuState.PurchaseAlert, game.Scene.Screens.Last());
+    }
+  }
+
+  [Fact]
+  public void RewardedVideoGivesItsVimersThenWaitsForItsCooldown() {
+    using (GameRun game = new GameRun()) {
+      game.Run("tap MainMenu.DisplayShelter");
+      Assert.Contains("[Chartboost] showInterstitial Home Screen", game.Log.ToString());
+      int vimers = game.Get<IPlayerData>().GetVimers();
+      game.Run("tap RewardedVideoSubmenu.OnPlayRewardedVideoBottomPressed", "wait 0.5");
+      Assert.Equal(vimers + 5, game.Get<IPlayerData>().GetVimers());
+      Assert.True(game.Get<IAdData>().IsMoreTimeNeededToWait());
+    }
+  }
+
+  [Fact]
+  public void WonMissionReachesTheLeaderboardAndTheAnalytics() {
+    UnityEngine.Random.InitState(7);
+    using (GameRun game = new GameRun()) {
+      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
+      game.Get<IPlayerCommand>().AddDamage(200);
+      game.PlayToTheEnd();
+      string log = game.Log.ToString();
+      Assert.Contains("[PlayGames] Authenticate", log);
+      Assert.True(log.Contains("[PlayGames] ReportScore " + game.Get<IResourceData>().GetExp() + " to leaderboard_android"), log);
+      Assert.Contains("[DeltaDNA] missionStarted {", log);
+      Assert.Contains("\"missionID\":\"mission_1_1\"", log.Substring(log.IndexOf("[DeltaDNA] missionCompleted")));
+      Assert.Contains("[DeltaDNA] newPlayer", log);
+
+      game.Run("tap WinMenu.DisplayMap", "tap MapMenu.DisplaySettings", "tap SettingsMenu.ShowLeaderboard", "tap SettingsMenu.RateUs", "wait 0.2");
+      log = game.Log.ToString();
+      Assert.Contains("[PlayGames] ShowLeaderboardUI", log);
+      Assert.Contains("[AndroidNativeUtility] OpenAppRatingPage", log);
+    }
+  }
+}
