@@ -500,6 +500,7 @@ public class CombatController : ICombatData, ICombatListener, ICombatCommand
 		
 		//Enemies
 		
+		combatModel.enemy = null;
 		combatModel.enemyIDs.Clear();
 		foreach (string enemy in mission.Enemies)
 		{

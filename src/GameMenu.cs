@@ -29,6 +29,8 @@ public class GameMenu : Menu
   public ITutorialListener TutorialListener { get; set; }
   [Inject]
   public ILocationListener LocationListener { get; set; }
+  [Inject]
+  public ILocationCommand LocationCommand { get; set; }
 
   // state
   public override MenuState State
@@ -54,6 +56,7 @@ public class GameMenu : Menu
   {
     GameListener.onStart += OnStartGame;
     GameListener.onFinish += OnFinishGame;
+    GameListener.onExit += OnExitGame;
     LocationListener.onSelect += OnSelectLocation;
     TutorialListener.onBegin += OnBeginTutorial;
     TutorialListener.onComplete += OnCompleteTutorial;
@@ -81,6 +84,15 @@ public class GameMenu : Menu
     {
       DisplayExclusive(MenuState.Lose);
     }
+  }
+
+  /// <summary>
+  /// A board that cannot be shuffled ends the game with no result; the player goes back to the
+  /// location's map.
+  /// </summary>
+  public void OnExitGame()
+  {
+    LocationCommand.Select(LocationData.GetLocationID());
   }
 
   public void OnSelectLocation()

@@ -72,6 +72,7 @@ public class RefuelController : IRefuelData, IRefuelListener, IRefuelCommand
     private void OnTransportEquip(IDataObject data)
     {
         SetRestoreDuration();
+        SetCapacity();
     }
 
     private void OnFuel()

@@ -135,4 +135,25 @@ public class PlayTests {
       Assert.Equal(20, game.Get<ILimitData>().GetLimit());
     }
   }
+
+  [Fact]
+  public void AMissionWithoutEnemiesKeepsNoEnemyFromTheMissionBefore() {
+    using (GameRun game = StartMission()) {
+      Assert.True(game.Get<ICombatData>().CheckEnemyHealth());
+      game.Get<IMissionCommand>().UnlockAll();
+      game.Get<IPlayerCommand>().AddSkull(10);
+      game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.DisplayMap", "tap MissionView#3.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
+      Assert.Equal("mission_2_1", game.Get<IGameData>().GetMissionID());
+      Assert.False(game.Get<ICombatData>().CheckEnemyHealth());
+    }
+  }
+
+  [Fact]
+  public void ABoardThatCannotBeShuffledExitsToTheMap() {
+    using (GameRun game = StartMission()) {
+      game.Get<IGameCommand>().Exit();
+      game.Run("wait 0.2");
+      Assert.Equal(new[] { MenuState.Map }, game.Scene.Screens);
+    }
+  }
 }
