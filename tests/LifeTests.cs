@@ -29,4 +29,33 @@ public class LifeTests {
       Assert.Equal("", game.Value("Purchase/refuelTime"));
     }
   }
+
+  [Fact]
+  public void TutorialStepsDriveTheBoardAndHelpPanelsShowOnce() {
+    using (GameRun game = new GameRun()) {
+      game.Get<IMissionCommand>().UnlockAll();
+      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayMap", "tap MissionView#1.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
+      ITutorialData tutorial = game.Get<ITutorialData>();
+      int[][] board = game.Board();
+      Assert.Equal(new[] { 101, 101, 103, 101, 105, 101 }, board[0]);
+      Assert.Equal(0, tutorial.GetTutorialID());
+
+      game.Run("swipe 2 0 right", "wait 0.5");
+      Assert.Equal(board, game.Board());
+      game.Run("tap TutorialView.OnPointerClick", "wait 0.5");
+      Assert.Equal(1, tutorial.GetTutorialID());
+      game.Run("swipe 0 1 right", "wait 0.5");
+      Assert.Equal(board, game.Board());
+      game.Run("swipe 2 0 right", "wait 1");
+      Assert.NotEqual(board, game.Board());
+      Assert.False(tutorial.HasTutorial());
+      Assert.Equal(19, game.Get<ILimitData>().GetLimit());
+
+      game.Get<IPlayerCommand>().AddSkull(3);
+      game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.DisplayMap");
+      Assert.True(game.Scene.Screens.Contains(MenuState.ShelterHelp), string.Join(",", game.Scene.Screens));
+      game.Run("tap ShelterHelpMenu.CloseShelterHelp", "tap ShelterMenu.DisplayLocation", "tap LocationMenu.DisplayShelter");
+      Assert.DoesNotContain(MenuState.ShelterHelp, game.Scene.Screens);
+    }
+  }
 }
