@@ -85,7 +85,11 @@ namespace UnityEngine {
       isPlaying = false;
     }
 
+    /// <summary>The clips played one shot, in order, for a run to read back.</summary>
+    public List<AudioClip> Played { get; } = new List<AudioClip>();
+
     public void PlayOneShot(AudioClip oneShot) {
+      Played.Add(oneShot);
     }
   }
 
