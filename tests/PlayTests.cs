@@ -49,6 +49,9 @@ public class PlayTests {
       Assert.Equal(19, game.Get<ILimitData>().GetLimit());
       Assert.True(game.Get<IResourceData>().GetExp() > 0);
       Assert.Null(GameRun.FindSwap(game.Board(), true) == null ? "stuck" : null);
+
+      game.Run("wait 6");
+      Assert.Equal(2, UnityEngine.Engine.ActiveBehaviours().OfType<ItemView>().Count(i => i.GetComponent<UnityEngine.Animator>().LastTrigger == "Tip"));
     }
   }
 

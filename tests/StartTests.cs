@@ -36,6 +36,22 @@ public class StartTests {
   }
 
   [Fact]
+  public void AServerConfigMissingAKeyIsNotCached() {
+    string folder = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid());
+    Directory.CreateDirectory(folder);
+    foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Config")).Where(f => !f.EndsWith("refuel.json"))) {
+      File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("\"fuel\": 2,", "\"fuel\": 7,"));
+    }
+    using (GameRun game = new GameRun(folder)) {
+      game.Run("wait 2");
+      game.Start();
+      game.Run("tap MainMenu.DisplayShelter");
+      Assert.Equal("2", game.Value("Mission/fuel"));
+    }
+    Directory.Delete(folder, true);
+  }
+
+  [Fact]
   public void ScreensOpenWithThePlayersValuesAndEveryHelpOpensAndCloses() {
     using (GameRun game = new GameRun()) {
       game.Get<IPlayerCommand>().AddSkull(3);
