@@ -15,40 +15,30 @@ public class StartTests {
     }
   }
 
-  [Fact]
-  public void ServerConfigIsCachedAndServedAtTheNextStart() {
+  /// <summary>A server data folder: the game's config with a mission's fuel of 7, less the left-out file.</summary>
+  private static string ServerData(string leftOut) {
     string folder = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid());
     Directory.CreateDirectory(folder);
-    foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Config"))) {
-      File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+    foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Config")).Where(f => Path.GetFileName(f) != leftOut)) {
+      File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("\"fuel\": 2,", "\"fuel\": 7,"));
     }
-    string missions = Path.Combine(folder, "missions.json");
-    File.WriteAllText(missions, File.ReadAllText(missions).Replace("\"fuel\": 2,", "\"fuel\": 7,"));
-    using (GameRun game = new GameRun(folder)) {
-      game.Run("tap MainMenu.DisplayShelter");
-      Assert.Equal("2", game.Value("Mission/fuel"));
-      game.Run("wait 2");
-      game.Start();
-      game.Run("tap MainMenu.DisplayShelter");
-      Assert.Equal("7", game.Value("Mission/fuel"));
-    }
-    Directory.Delete(folder, true);
+    return folder;
   }
 
   [Fact]
-  public void AServerConfigMissingAKeyIsNotCached() {
-    string folder = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid());
-    Directory.CreateDirectory(folder);
-    foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Config")).Where(f => !f.EndsWith("refuel.json"))) {
-      File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("\"fuel\": 2,", "\"fuel\": 7,"));
+  public void ServerConfigIsCachedAndServedAtTheNextStartUnlessItMissesAKey() {
+    foreach ((string leftOut, string fuel) in new[] { (null, "7"), ("refuel.json", "2") }) {
+      string folder = ServerData(leftOut);
+      using (GameRun game = new GameRun(folder)) {
+        game.Run("tap MainMenu.DisplayShelter");
+        Assert.Equal("2", game.Value("Mission/fuel"));
+        game.Run("wait 2");
+        game.Start();
+        game.Run("tap MainMenu.DisplayShelter");
+        Assert.Equal(fuel, game.Value("Mission/fuel"));
+      }
+      Directory.Delete(folder, true);
     }
-    using (GameRun game = new GameRun(folder)) {
-      game.Run("wait 2");
-      game.Start();
-      game.Run("tap MainMenu.DisplayShelter");
-      Assert.Equal("2", game.Value("Mission/fuel"));
-    }
-    Directory.Delete(folder, true);
   }
 
   [Fact]
