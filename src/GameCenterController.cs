@@ -86,7 +86,7 @@ public class GameCenterController : IGameCenterData, IGameCenterListener, IGameC
     }
 
     /// <summary>
-    /// Order matters. The iOS platform reads its leaderboard ID from the scriptable data, and
+    /// Order matters. Each platform reads its leaderboard ID from the scriptable data, and
     /// Authenticate needs a platform.
     /// </summary>
     [PostConstruct]

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds leaderboard IDs per platform. The iOS one is passed to the iOS service.
+/// Holds leaderboard IDs per platform; each is passed to its platform's service.
 /// </summary>
 [System.Serializable]
 public class GameCenterScriptableData : ScriptableObject

@@ -45,7 +45,7 @@ public class ServiceTests {
       game.PlayToTheEnd();
       string log = game.Log.ToString();
       Assert.Contains("[PlayGames] Authenticate", log);
-      Assert.True(log.Contains("[PlayGames] ReportScore " + game.Get<IResourceData>().GetExp() + " to leaderboard_android"), log);
+      Assert.True(log.Contains("[PlayGames] ReportScore " + game.Get<IResourceData>().GetExp() + " to LEADERBOARD_ID_SCORE"), log);
       Assert.Contains("[DeltaDNA] missionStarted {", log);
       Assert.Contains("\"missionID\":\"mission_1_1\"", log.Substring(log.IndexOf("[DeltaDNA] missionCompleted")));
       Assert.Contains("[DeltaDNA] newPlayer", log);
