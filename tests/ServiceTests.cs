@@ -21,6 +21,10 @@ public class ServiceTests {
       game.Run("tap PurchaseView#1.OnClick", "wait 0.5");
       Assert.Equal((money + 500, vimers + 50, 2), (player.GetMoney(), player.GetVimers(), game.Get<IChestData>().ChestCount));
       Assert.Equal(MenuState.PurchaseAlert, game.Scene.Screens.Last());
+
+      int seen = game.Log.ToString().Length;
+      game.Run("tap MainMenu.DisplayShelter", "tap MainMenu.DisplayShelter");
+      Assert.DoesNotContain("showInterstitial", game.Log.ToString().Substring(seen));
     }
   }
 
