@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace UnityEngine.UI {
   public class Graphic : MonoBehaviour {
-    public Color color { get; set; } = Color.white;
+    public Color color { get; set; } = new Color(1, 1, 1);
   }
 
   public class Text : Graphic {
@@ -37,9 +37,6 @@ namespace UnityEngine.UI {
     public RectTransform content;
 
     public float horizontalNormalizedPosition { get; set; }
-  }
-
-  public class Button : MonoBehaviour {
   }
 
   public class CanvasScaler : MonoBehaviour {

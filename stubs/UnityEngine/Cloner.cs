@@ -49,7 +49,6 @@ namespace UnityEngine {
     private static GameObject CopyTree(GameObject source, Dictionary<object, object> map) {
       GameObject clone = new GameObject(source.name, true);
       clone.activeSelf_ = source.activeSelf_;
-      clone.tag = source.tag;
       map[source] = clone;
       map[source.transform] = clone.transform;
       clone.transform.position = source.transform.position;

@@ -11,9 +11,7 @@ namespace UnityEngine {
   }
 
   public class CanvasGroup : Component {
-    public float alpha { get; set; } = 1;
     public bool blocksRaycasts { get; set; } = true;
-    public bool interactable { get; set; } = true;
   }
 
   public class RuntimeAnimatorController : Object {
@@ -34,9 +32,6 @@ namespace UnityEngine {
       floats[name] = value;
     }
 
-    public float GetFloat(string name) {
-      return floats.TryGetValue(name, out float value) ? value : 0;
-    }
   }
 
   public class AnimationState {
@@ -79,10 +74,6 @@ namespace UnityEngine {
 
     public void Play() {
       isPlaying = clip != null;
-    }
-
-    public void Stop() {
-      isPlaying = false;
     }
 
     /// <summary>The clips played one shot, in order, for a run to read back.</summary>

@@ -265,15 +265,6 @@ namespace UnityEngine {
       coroutines.ToList().ForEach(c => c.Stop(coroutines));
     }
 
-    public void Invoke(string methodName, float time) {
-      StartCoroutine(InvokeRoutine(methodName, time));
-    }
-
-    private IEnumerator InvokeRoutine(string methodName, float time) {
-      yield return new WaitForSeconds(time);
-      Engine.Call(this, methodName);
-    }
-
     internal void StepCoroutines() {
       foreach (Coroutine coroutine in coroutines.ToList()) {
         if (!coroutine.Done && coroutines.Contains(coroutine) && coroutine.Ready()) {
@@ -286,9 +277,6 @@ namespace UnityEngine {
       coroutines.Remove(coroutine);
     }
 
-    public static void print(object message) {
-      Debug.Log(message);
-    }
   }
 
   public class YieldInstruction {
@@ -300,9 +288,6 @@ namespace UnityEngine {
     public WaitForSeconds(float seconds) {
       this.seconds = seconds;
     }
-  }
-
-  public class WaitForEndOfFrame : YieldInstruction {
   }
 
   /// <summary>A running routine: a stack of nested enumerators and what the top one waits for.</summary>

@@ -45,27 +45,12 @@ namespace UnityEngine {
       Engine.DestroyLater(obj);
     }
 
-    public static void Destroy(Object obj, float t) {
-      Engine.DestroyLater(obj);
-    }
-
     public static void DestroyImmediate(Object obj) {
       Engine.DestroyNow(obj);
     }
 
-    public static void DontDestroyOnLoad(Object obj) {
-    }
-
     public static T Instantiate<T>(T original) where T : Object {
       return (T)Cloner.Clone(original, null);
-    }
-
-    public static T Instantiate<T>(T original, Transform parent) where T : Object {
-      return (T)Cloner.Clone(original, parent);
-    }
-
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object {
-      return (T)Cloner.Clone(original, parent);
     }
 
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
@@ -74,24 +59,6 @@ namespace UnityEngine {
       return clone;
     }
 
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-      T clone = (T)Cloner.Clone(original, parent);
-      Cloner.GameObjectOf(clone).transform.position = position;
-      return clone;
-    }
-
-    public static Object Instantiate(Object original) {
-      return Cloner.Clone(original, null);
-    }
-
-    public static T FindObjectOfType<T>() where T : Object {
-      return FindObjectsOfType<T>().FirstOrDefault();
-    }
-
-    public static T[] FindObjectsOfType<T>() where T : Object {
-      return Engine.SceneObjects().Where(g => g.activeInHierarchy)
-        .SelectMany(g => g.components).OfType<T>().ToArray();
-    }
   }
 
   public class GameObject : Object {
@@ -131,9 +98,6 @@ namespace UnityEngine {
         return activeSelf_ && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
       }
     }
-    public string tag { get; set; } = "Untagged";
-    public int layer { get; set; }
-    public bool isStatic { get; set; }
 
     public void SetActive(bool value) {
       if (activeSelf_ == value) {
@@ -187,10 +151,6 @@ namespace UnityEngine {
       return components.Where(c => !c.destroyed).OfType<T>().ToArray();
     }
 
-    public T GetComponentInChildren<T>() {
-      return GetComponentsInChildren<T>(false).FirstOrDefault();
-    }
-
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
       List<T> result = new List<T>();
       Collect(this, includeInactive, result);
@@ -205,16 +165,6 @@ namespace UnityEngine {
       foreach (Transform child in root.transform.children.ToArray()) {
         Collect(child.gameObject, includeInactive, result);
       }
-    }
-
-    public T GetComponentInParent<T>() {
-      for (Transform t = transform; t != null; t = t.parent) {
-        T found = t.gameObject.GetComponent<T>();
-        if (found != null) {
-          return found;
-        }
-      }
-      return default(T);
     }
 
     public static GameObject Find(string name) {
@@ -234,16 +184,11 @@ namespace UnityEngine {
     public GameObject gameObject { get { return gameObject_; } }
     public Transform transform { get { return gameObject_.transform; } }
     public override string name { get { return gameObject_.name; } set { gameObject_.name = value; } }
-    public string tag { get { return gameObject_.tag; } set { gameObject_.tag = value; } }
 
     public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
     public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
     public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
-    public T GetComponentInChildren<T>() { return gameObject_.GetComponentInChildren<T>(); }
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject_.GetComponentsInChildren<T>(includeInactive); }
-    public T GetComponentInParent<T>() { return gameObject_.GetComponentInParent<T>(); }
-    public bool CompareTag(string value) { return tag == value; }
-    public void SendMessage(string methodName, params object[] args) { gameObject_.SendMessage(methodName, args); }
   }
 
   public class Behaviour : Component {
@@ -276,15 +221,9 @@ namespace UnityEngine {
 
     public Vector3 position { get; set; }
     public Vector3 localPosition { get { return position; } set { position = value; } }
-    public Vector3 localScale { get; set; } = Vector3.one;
-    public Quaternion rotation { get; set; } = Quaternion.identity;
-    public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-    public Vector3 eulerAngles { get; set; }
-    public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
 
     public Transform parent { get { return parent_ == null || parent_.destroyed ? null : parent_; } set { SetParent(value); } }
     public int childCount { get { return children.Count; } }
-    public Transform root { get { return parent == null ? this : parent.root; } }
 
     public void SetParent(Transform value) {
       SetParent(value, true);
@@ -325,10 +264,6 @@ namespace UnityEngine {
       SetSiblingIndex(0);
     }
 
-    public void SetAsLastSibling() {
-      SetSiblingIndex(int.MaxValue);
-    }
-
     public Transform Find(string name) {
       foreach (Transform child in children) {
         if (child.name == name) {
@@ -342,15 +277,6 @@ namespace UnityEngine {
       return Find(name);
     }
 
-    public bool IsChildOf(Transform other) {
-      for (Transform t = this; t != null; t = t.parent) {
-        if (t == other) {
-          return true;
-        }
-      }
-      return false;
-    }
-
     public IEnumerator GetEnumerator() {
       return children.ToList().GetEnumerator();
     }
@@ -360,8 +286,6 @@ namespace UnityEngine {
     public Vector2 anchoredPosition { get; set; }
     public Vector2 anchorMin { get; set; }
     public Vector2 anchorMax { get; set; }
-    public Vector2 sizeDelta { get; set; }
-    public Vector2 pivot { get; set; }
   }
 
   public class ScriptableObject : Object {
@@ -408,18 +332,6 @@ namespace UnityEngine {
     }
 
     public SpaceAttribute(float height) {
-    }
-  }
-
-  [AttributeUsage(AttributeTargets.Field)]
-  public class RangeAttribute : PropertyAttribute {
-    public RangeAttribute(float min, float max) {
-    }
-  }
-
-  [AttributeUsage(AttributeTargets.Field)]
-  public class TooltipAttribute : PropertyAttribute {
-    public TooltipAttribute(string tooltip) {
     }
   }
 

@@ -14,7 +14,6 @@ namespace UnityEngine {
     }
 
     public static Vector2 zero { get { return new Vector2(0, 0); } }
-    public static Vector2 one { get { return new Vector2(1, 1); } }
 
     public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
     public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -39,7 +38,6 @@ namespace UnityEngine {
     }
 
     public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-    public static Vector3 one { get { return new Vector3(1, 1, 1); } }
     public static Vector3 up { get { return new Vector3(0, 1, 0); } }
     public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
@@ -108,8 +106,6 @@ namespace UnityEngine {
       this.b = b;
       this.a = a;
     }
-
-    public static Color white { get { return new Color(1, 1, 1, 1); } }
 
     public static Color Lerp(Color x, Color y, float t) {
       t = Mathf.Clamp01(t);
@@ -187,7 +183,6 @@ namespace UnityEngine {
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
     public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-    public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
     public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
     public static int FloorToInt(float f) { return (int)Math.Floor(f); }
     public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
@@ -217,18 +212,14 @@ namespace UnityEngine {
 
   public static class Time {
     public static float deltaTime { get; private set; }
-    public static float unscaledDeltaTime { get; private set; }
     public static float time { get; private set; }
-    public static float realtimeSinceStartup { get; private set; }
     public static float timeScale { get; set; } = 1;
-    public static int frameCount { get; private set; }
+    internal static int frameCount { get; private set; }
 
     internal static void Advance(float dt) {
       ++frameCount;
-      unscaledDeltaTime = dt;
       deltaTime = dt * timeScale;
       time += deltaTime;
-      realtimeSinceStartup += dt;
     }
 
     internal static void Reset() {
@@ -244,7 +235,6 @@ namespace UnityEngine {
 
     public static void Log(object message) { Output(Convert.ToString(message, CultureInfo.InvariantCulture)); }
     public static void Log(object message, Object context) { Log(message); }
-    public static void LogWarning(object message) { Output("Warning: " + message); }
     public static void LogError(object message) { Output("Error: " + message); }
     public static void LogError(object message, Object context) { LogError(message); }
     public static void LogException(Exception exception) { Output("Exception: " + exception); }
