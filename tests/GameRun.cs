@@ -26,6 +26,14 @@ public sealed class GameRun : IDisposable {
     Scene.Wait(Scene.SplashDelay + 0.5f);
   }
 
+  /// <summary>Runs frames, letting real time pass, until the config download has ended.</summary>
+  public void WaitForDownload() {
+    for (int i = 0; i < 100 && UnityEngine.GameObject.Find("RemoteDataProviderRoutine") != null; ++i) {
+      System.Threading.Thread.Sleep(20);
+      Run("wait 1");
+    }
+  }
+
   public void Run(params string[] commands) {
     foreach (string command in commands) {
       Scene.Run(command);
@@ -98,6 +106,7 @@ public sealed class GameRun : IDisposable {
   }
 
   public void Dispose() {
+    WaitForDownload();
     server.Stop();
     File.Delete(prefs);
   }

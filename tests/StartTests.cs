@@ -32,7 +32,7 @@ public class StartTests {
       using (GameRun game = new GameRun(folder)) {
         game.Run("tap MainMenu.DisplayShelter");
         Assert.Equal("2", game.Value("Mission/fuel"));
-        game.Run("wait 2");
+        game.WaitForDownload();
         game.Start();
         game.Run("tap MainMenu.DisplayShelter");
         Assert.Equal(fuel, game.Value("Mission/fuel"));
