@@ -159,4 +159,21 @@ public class PlayTests {
       Assert.Equal(new[] { MenuState.Map }, game.Scene.Screens);
     }
   }
+
+  [Fact]
+  public void TasksDoneWithTheEnemyAliveCallToFinishHimThenItsDeathWins() {
+    using (GameRun game = StartMission()) {
+      game.Get<IPlayerCommand>().RemoveDamage(1000);
+      for (int moves = 0; moves < 19 && !game.Get<IProgressData>().CheckTaskComplete(); ++moves) {
+        game.Run(GameRun.FindSwap(game.Board(), true), "wait 0.5");
+      }
+      Assert.True(game.Get<IGameData>().CheckComplete());
+      Assert.False(game.Get<IGameData>().CheckOver());
+
+      game.Get<IPlayerCommand>().AddDamage(1000);
+      game.PlayToTheEnd();
+      Assert.True(game.Get<IGameData>().CheckWin());
+      Assert.Equal(MenuState.Win, game.Scene.Screens.First());
+    }
+  }
 }
