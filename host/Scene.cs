@@ -19,13 +19,17 @@ public class Scene {
 
   private static readonly Assembly game = typeof(MenuManager).Assembly;
 
-  /// <summary>Objects that stand in the scene from the start; MenuManager instantiates them.</summary>
-  private static readonly Type[] standing = {
-    typeof(Assets.Source.ApplicationEventController.ApplicationEventManager), typeof(SoundManager),
-    typeof(MusicManager), typeof(LocalizedTextHub), typeof(FieldView), typeof(CombatView),
-    typeof(LimitView), typeof(ProgressView), typeof(ExplodeView), typeof(WowView),
-    typeof(Assets.Source.Menu.GameMenu.BonusEffectView), typeof(AppsFlyerTrackerCallbacks),
+  /// <summary>The Game screen's views, which stand in the scene beside it.</summary>
+  private static readonly Type[] gameViews = {
+    typeof(FieldView), typeof(CombatView), typeof(LimitView), typeof(ProgressView), typeof(ExplodeView),
+    typeof(WowView), typeof(Assets.Source.Menu.GameMenu.BonusEffectView),
   };
+
+  /// <summary>Objects that stand in the scene from the start; MenuManager instantiates them.</summary>
+  private static readonly Type[] standing = new[] {
+    typeof(Assets.Source.ApplicationEventController.ApplicationEventManager), typeof(SoundManager),
+    typeof(MusicManager), typeof(LocalizedTextHub), typeof(AppsFlyerTrackerCallbacks),
+  }.Concat(gameViews).ToArray();
 
   private readonly TextWriter output;
   private readonly MenuManager manager;
@@ -45,13 +49,13 @@ public class Scene {
     List<Type> screens = game.GetTypes().Where(t => t.IsSubclassOf(typeof(Menu)) && !t.IsAbstract)
       .OrderBy(t => t != typeof(SplashMenu)).ThenBy(t => t.Name).ToList();
     Set("active", true);
-    Set("menus", screens.Select(t => (Menu)Prefab(t)).ToArray());
+    Set("menus", screens.Select(t => (Menu)Cloner.Blank(t, t.Name)).ToArray());
     Set("initialState", MenuState.Splash);
     Set("delay", SplashDelay);
     Set("columns", 1);
     Set("spacing", 10f);
     Set("paths", new string[0]);
-    List<Component> tools = standing.Select(Prefab).ToList();
+    List<Component> tools = standing.Select(t => Cloner.Blank(t, t.Name)).ToList();
     // One overlay over the board and the fight takes the input while either is busy.
     blocker = new GameObject("Blocker");
     blocker.transform.SetParent(root.transform);
@@ -60,11 +64,6 @@ public class Scene {
     }
     Set("prefabs", tools.Select(t => new PrefabObject { Prefab = t.gameObject, RemoveCloneFromName = true }).ToArray());
     root.SetActive(true);
-  }
-
-  /// <summary>A prefab of the type: its data under Resources/Prefabs when it has some, else a blank.</summary>
-  public static Component Prefab(Type type) {
-    return (Component)Resources.Load("Prefabs/" + type.Name, type) ?? Cloner.Blank(type, type.Name);
   }
 
   private void Set(string field, object value) {
@@ -189,14 +188,16 @@ public class Scene {
     Frame();
   }
 
-  /// <summary>Every displayed screen with the values of its texts and sliders.</summary>
-  /// <summary>The standing views of the Game screen count as part of it.</summary>
+  /// <summary>
+  /// Every displayed screen with the values of its texts and sliders; the Game screen's standing
+  /// views count as part of it.
+  /// </summary>
   public List<string> Values() {
     List<string> lines = new List<string>();
     foreach (Menu menu in Engine.ActiveBehaviours().OfType<Menu>().Where(m => Screens.Contains(m.State))) {
       AddValues(lines, menu.State.ToString(), menu);
       if (menu.State == MenuState.Game) {
-        foreach (MonoBehaviour view in Engine.ActiveBehaviours().Where(b => standing.Skip(4).Take(7).Contains(b.GetType()))) {
+        foreach (MonoBehaviour view in Engine.ActiveBehaviours().Where(b => gameViews.Contains(b.GetType()))) {
           AddValues(lines, "Game/" + view.name, view);
         }
       }

@@ -19,6 +19,14 @@ public sealed class GameRun : IDisposable {
   public StringWriter Log { get; private set; }
   public Scene Scene { get; private set; }
 
+  /// <summary>A new player's first mission, started from the Mission screen on a repeatable board.</summary>
+  public static GameRun InFirstMission() {
+    UnityEngine.Random.InitState(7);
+    GameRun game = new GameRun();
+    game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
+    return game;
+  }
+
   /// <summary>A new start of the game on the same saved data, past the splash screen.</summary>
   public void Start() {
     Log = new StringWriter();

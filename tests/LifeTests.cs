@@ -137,9 +137,7 @@ public class LifeTests {
 
   [Fact]
   public void QueuedAlertsShowOneAfterAnother() {
-    UnityEngine.Random.InitState(7);
-    using (GameRun game = new GameRun()) {
-      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().AddDamage(200);
       game.PlayToTheEnd();
       System.Collections.Generic.List<MenuState> shown = new System.Collections.Generic.List<MenuState>();

@@ -3,17 +3,9 @@ using Xunit;
 
 /// <summary>Jobs 5 to 11: a mission from its start to its end.</summary>
 public class PlayTests {
-  /// <summary>A new player's first mission, started from the Mission screen on a repeatable board.</summary>
-  private static GameRun StartMission() {
-    UnityEngine.Random.InitState(7);
-    GameRun game = new GameRun();
-    game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
-    return game;
-  }
-
   [Fact]
   public void StartingAMissionTakesFuelAndSetsUpTheGame() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       string log = game.Log.ToString();
       Assert.True(log.IndexOf("Displayed Loading") < log.IndexOf("Displayed Game"));
       Assert.Equal(new[] { MenuState.Game }, game.Scene.Screens);
@@ -38,7 +30,7 @@ public class PlayTests {
 
   [Fact]
   public void MatchingSwapCountsAMoveAndANonMatchingSwapSwapsBack() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       int[][] board = game.Board();
       game.Run(GameRun.FindSwap(board, false), "wait 0.5");
       Assert.Equal(board, game.Board());
@@ -57,7 +49,7 @@ public class PlayTests {
 
   [Fact]
   public void MatchesAttackTheEnemyAndTheEnemyAttacksBack() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       bool playerHit = false;
       bool enemyHit = false;
       for (int moves = 0; moves < 8 && !game.Get<IGameData>().CheckOver(); ++moves) {
@@ -76,7 +68,7 @@ public class PlayTests {
 
   [Fact]
   public void WonMissionGivesItsRewardsKeepsItsSkullsAndUnlocksTheNext() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().AddDamage(200);
       int money = game.Get<IPlayerData>().GetMoney();
       game.PlayToTheEnd();
@@ -96,7 +88,7 @@ public class PlayTests {
 
   [Fact]
   public void OutOfMovesLosesAndARevivePaidInMoneyGivesMovesBack() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Get<ILimitCommand>().Remove(19);
       game.Run(GameRun.FindSwap(game.Board(), true), "wait 1");
       Assert.Equal(MenuState.Lose, game.Scene.Screens.Last());
@@ -113,7 +105,7 @@ public class PlayTests {
 
   [Fact]
   public void ReviveWithoutTheMoneyShowsTheAlert() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().RemoveMoney(1000);
       game.Get<ILimitCommand>().Remove(19);
       game.Run(GameRun.FindSwap(game.Board(), true), "wait 1", "tap LoseMenu.Revive", "tap ReviveMenu.Revive");
@@ -124,7 +116,7 @@ public class PlayTests {
 
   [Fact]
   public void PauseStopsGameTimeAndRestartStartsTheSameMissionAgain() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Run("tap GameMenu.DisplayPause");
       Assert.Equal(0f, UnityEngine.Time.timeScale);
       game.Run("tap PauseMenu.ClosePause");
@@ -141,7 +133,7 @@ public class PlayTests {
 
   [Fact]
   public void AMissionWithoutEnemiesKeepsNoEnemyFromTheMissionBefore() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       Assert.True(game.Get<ICombatData>().CheckEnemyHealth());
       game.Get<IMissionCommand>().UnlockAll();
       game.Get<IPlayerCommand>().AddSkull(10);
@@ -153,7 +145,7 @@ public class PlayTests {
 
   [Fact]
   public void ABoardThatCannotBeShuffledExitsToTheMap() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IGameCommand>().Exit();
       game.Run("wait 0.2");
       Assert.Equal(new[] { MenuState.Map }, game.Scene.Screens);
@@ -162,7 +154,7 @@ public class PlayTests {
 
   [Fact]
   public void TasksDoneWithTheEnemyAliveCallToFinishHimThenItsDeathWins() {
-    using (GameRun game = StartMission()) {
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().RemoveDamage(1000);
       for (int moves = 0; moves < 19 && !game.Get<IProgressData>().CheckTaskComplete(); ++moves) {
         game.Run(GameRun.FindSwap(game.Board(), true), "wait 0.5");

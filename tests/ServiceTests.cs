@@ -42,9 +42,7 @@ public class ServiceTests {
 
   [Fact]
   public void WonMissionReachesTheLeaderboardAndTheAnalytics() {
-    UnityEngine.Random.InitState(7);
-    using (GameRun game = new GameRun()) {
-      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
+    using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().AddDamage(200);
       game.PlayToTheEnd();
       string log = game.Log.ToString();

@@ -119,14 +119,10 @@ namespace UnityEngine {
     }
 
     /// <summary>
-    /// A blank prefab of the component type: the component, the ones it requires, and each
-    /// serialized Unity-object field filled with a blank named after the field.
+    /// A blank prefab of the component type: the component, the ones it requires, the values of
+    /// the data (by default the view's own data under Resources/Prefabs), and each other serialized
+    /// Unity-object field filled with a blank named after the field.
     /// </summary>
-    public static T Blank<T>(string name = null) where T : Component {
-      return (T)Blank(typeof(T), name ?? typeof(T).Name, 0);
-    }
-
-    /// <summary>A blank prefab whose serialized values come from the data first.</summary>
     public static Component Blank(Type type, string name, JObject data = null) {
       return Blank(type, name, 0, data);
     }
@@ -190,23 +186,12 @@ namespace UnityEngine {
     }
 
     private static object BlankValue(Type type, string name, GameObject owner, int depth) {
-      if (depth >= BlankDepth || type.IsAbstract && !typeof(Component).IsAssignableFrom(type)) {
+      if (depth >= BlankDepth || type.IsAbstract) {
         return null;
       }
       if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
-        if (type.IsAbstract) {
-          return null;
-        }
-        GameObject child;
-        if (type == typeof(GameObject)) {
-          child = new GameObject(name, true);
-        }
-        else if (type == typeof(Transform) || type == typeof(RectTransform)) {
-          child = new GameObject(name, true);
-        }
-        else {
-          child = Blank(type, name, depth + 1).gameObject;
-        }
+        bool plain = type == typeof(GameObject) || typeof(Transform).IsAssignableFrom(type);
+        GameObject child = plain ? new GameObject(name, true) : Blank(type, name, depth + 1).gameObject;
         if (owner != null) {
           child.transform.parent_ = owner.transform;
           owner.transform.children.Add(child.transform);

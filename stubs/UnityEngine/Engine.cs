@@ -133,15 +133,8 @@ namespace UnityEngine {
     internal static void Created(GameObject root) {
       List<GameObject> tree = new List<GameObject>();
       Walk(root, tree);
-      foreach (GameObject gameObject in tree) {
-        Register(gameObject);
-      }
-      foreach (GameObject gameObject in tree.Where(g => g.activeInHierarchy)) {
-        foreach (Component component in gameObject.components.ToArray()) {
-          Awake(component);
-          Enable(component);
-        }
-      }
+      tree.ForEach(Register);
+      ActiveChanged(root, true);
     }
 
     private static void Walk(GameObject root, List<GameObject> tree) {
@@ -174,13 +167,7 @@ namespace UnityEngine {
         Walk(gameObject, tree);
         foreach (GameObject g in tree) {
           foreach (Component component in g.components.ToArray()) {
-            if (g.activeInHierarchy) {
-              Disable(component);
-            }
-            if (awake.Contains(component)) {
-              Call(component, "OnDestroy");
-            }
-            component.destroyed = true;
+            Dispose(component);
           }
         }
         gameObject.transform.SetParent(null);
@@ -190,18 +177,23 @@ namespace UnityEngine {
         }
       }
       else if (obj is Component component) {
-        if (component.gameObject.activeInHierarchy) {
-          Disable(component);
-        }
-        if (awake.Contains(component)) {
-          Call(component, "OnDestroy");
-        }
-        component.destroyed = true;
+        Dispose(component);
         component.gameObject.components.Remove(component);
       }
       else {
         obj.destroyed = true;
       }
+    }
+
+    /// <summary>OnDisable (on an active object) and OnDestroy (once awake), then marks it destroyed.</summary>
+    private static void Dispose(Component component) {
+      if (component.gameObject.activeInHierarchy) {
+        Disable(component);
+      }
+      if (awake.Contains(component)) {
+        Call(component, "OnDestroy");
+      }
+      component.destroyed = true;
     }
 
     /// <summary>

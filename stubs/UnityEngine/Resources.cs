@@ -15,7 +15,7 @@ namespace UnityEngine {
   public static class Resources {
     private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-    public static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+    private static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
     public static T Load<T>(string path) where T : Object {
       return (T)Load(path, typeof(T));
@@ -43,11 +43,10 @@ namespace UnityEngine {
         asset = new TextAsset(File.ReadAllText(file));
       }
       else if (typeof(ScriptableObject).IsAssignableFrom(type)) {
-        asset = (Object)Read(JToken.Parse(File.ReadAllText(file)), type, name);
+        asset = (Object)Read(JToken.Parse(File.ReadAllText(file)), type);
       }
       else if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject)) {
-        JObject data = file.EndsWith(".json") ? JToken.Parse(File.ReadAllText(file)) as JObject : null;
-        Component prefab = Cloner.Blank(type == typeof(GameObject) ? typeof(Transform) : type, name, data);
+        Component prefab = Cloner.Blank(type == typeof(GameObject) ? typeof(Transform) : type, name, DataOf(file));
         asset = type == typeof(GameObject) ? (Object)prefab.gameObject : prefab;
       }
       else {
@@ -60,7 +59,10 @@ namespace UnityEngine {
 
     /// <summary>The JSON object of the file at the path, or null where there is none.</summary>
     public static JObject Data(string path) {
-      string file = Find(path);
+      return DataOf(Find(path));
+    }
+
+    private static JObject DataOf(string file) {
       return file != null && file.EndsWith(".json") ? JToken.Parse(File.ReadAllText(file)) as JObject : null;
     }
 
@@ -75,7 +77,7 @@ namespace UnityEngine {
     }
 
     /// <summary>Builds a value of the type from JSON; Unity objects are named blanks.</summary>
-    private static object Read(JToken token, Type type, string name) {
+    private static object Read(JToken token, Type type) {
       if (token == null || token.Type == JTokenType.Null) {
         return null;
       }
@@ -92,31 +94,27 @@ namespace UnityEngine {
         JArray items = (JArray)token;
         Array array = Array.CreateInstance(type.GetElementType(), items.Count);
         for (int i = 0; i < items.Count; ++i) {
-          array.SetValue(Read(items[i], type.GetElementType(), null), i);
+          array.SetValue(Read(items[i], type.GetElementType()), i);
         }
         return array;
       }
       if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
         IList list = (IList)Activator.CreateInstance(type);
         foreach (JToken item in (JArray)token) {
-          list.Add(Read(item, type.GetGenericArguments()[0], null));
+          list.Add(Read(item, type.GetGenericArguments()[0]));
         }
         return list;
       }
       if (token is JObject data && !type.IsPrimitive && type != typeof(string)) {
-        object value = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObjectOf(type) : Activator.CreateInstance(type, true);
+        object value = Activator.CreateInstance(type, true);
         foreach (FieldInfo field in Cloner.SerializedFields(type)) {
           if (data.TryGetValue(field.Name, out JToken fieldToken)) {
-            field.SetValue(value, Read(fieldToken, field.FieldType, null));
+            field.SetValue(value, Read(fieldToken, field.FieldType));
           }
         }
         return value;
       }
       return token.ToObject(type);
-    }
-
-    private static object ScriptableObjectOf(Type type) {
-      return Activator.CreateInstance(type, true);
     }
   }
 

@@ -65,18 +65,17 @@ namespace strange.extensions.injector.impl {
     /// calls every [PostConstruct] method, base class first.
     /// </summary>
     public object Inject(object target, bool attemptConstructorInjection) {
-      HashSet<string> seen = new HashSet<string>();
-      for (Type type = target.GetType(); type != null; type = type.BaseType) {
-        foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
-          if (!seen.Add(property.Name) || !property.IsDefined(typeof(Inject), true)) {
-            continue;
-          }
-          property.SetValue(target, binder.GetInstance(property.PropertyType));
-        }
-      }
       List<Type> chain = new List<Type>();
       for (Type type = target.GetType(); type != null; type = type.BaseType) {
         chain.Insert(0, type);
+      }
+      HashSet<string> seen = new HashSet<string>();
+      foreach (Type type in Enumerable.Reverse(chain)) {
+        foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
+          if (seen.Add(property.Name) && property.IsDefined(typeof(Inject), true)) {
+            property.SetValue(target, binder.GetInstance(property.PropertyType));
+          }
+        }
       }
       HashSet<MethodInfo> called = new HashSet<MethodInfo>();
       foreach (Type type in chain) {
