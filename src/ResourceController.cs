@@ -57,8 +57,6 @@ public class ResourceController : IResourceData, IResourceCommand, IResourceList
 	[Inject]
 	public IChestCommand ChestCommand { get; set; }
 	[Inject]
-	public IUpgradeCommand UpgradeCommand { get; set; }
-	[Inject]
 	public ILimitCommand LimitCommand { get; set; }
 
 	#region Data
@@ -87,7 +85,7 @@ public class ResourceController : IResourceData, IResourceCommand, IResourceList
 
 	/// <summary>
 	/// The rewards of the level the player has reached: its money and vimers, and the upgrade
-	/// points that each level gives.
+	/// points that each level gives (UpgradeController grants those).
 	/// </summary>
 	public int GetLevelMoney () { return ConfigData.GetLevel(PlayerData.GetLevel()).Money; }
 	public int GetLevelVimers () { return ConfigData.GetLevel(PlayerData.GetLevel()).Vimers; }
@@ -189,7 +187,8 @@ public class ResourceController : IResourceData, IResourceCommand, IResourceList
 	}
 
 	/// <summary>
-	/// A new tally for the mission, and the boosts the player owns are used up for it.
+	/// A new tally for the mission, and the boosts the player owns are used up for it; the
+	/// "slower" boost adds its moves to the limit that LimitController has just set.
 	/// </summary>
 	private void OnStartGame () {
 		string missionID = GameData.GetMissionID();
@@ -207,11 +206,13 @@ public class ResourceController : IResourceData, IResourceCommand, IResourceList
 		durabilityBoost = BoostData.GetBoost("durability");
 		damageBoost = BoostData.GetBoost("damage");
 		slowerBoost = BoostData.GetBoost("slower");
+		LimitCommand.Add(slowerBoost);
 	}
 
 	/// <summary>
 	/// The collected money, vimers, fuel, chests and exp go to the player; a won mission also gives
-	/// its skulls and its prize, keeps its best skulls and score and unlocks the next mission.
+	/// the skulls by which its best grows and its prize, keeps its best skulls and score and unlocks
+	/// the next mission.
 	/// </summary>
 	private void OnFinishGame () {
 		PlayerCommand.AddMoney(resourceModel.money - given.money);
@@ -231,7 +232,8 @@ public class ResourceController : IResourceData, IResourceCommand, IResourceList
 
 		if (GameData.CheckWin() && !progressSaved) {
 			progressSaved = true;
-			PlayerCommand.AddSkull(resourceModel.skull);
+			string missionID = GameData.GetMissionID();
+			PlayerCommand.AddSkull(Mathf.Max(0, resourceModel.skull - MissionData.GetSkull(missionID)));
 			MissionCommand.SetSkull(resourceModel.skull);
 			MissionCommand.SetScore(resourceModel.exp);
 			MissionCommand.Complete();
@@ -257,7 +259,6 @@ public class ResourceController : IResourceData, IResourceCommand, IResourceList
 	private void OnLevelChange () {
 		PlayerCommand.AddMoney(GetLevelMoney());
 		PlayerCommand.AddVimers(GetLevelVimers());
-		UpgradeCommand.AddPoints(GetLevelPoints());
 	}
 
 	private static int GetCount (Dictionary<string, int> dictionary, string item) {

@@ -72,9 +72,12 @@ public sealed class GameRun : IDisposable {
       .Select(l => l.Trim('[', ']', ' ', '\r').Split(", ").Select(int.Parse).ToArray()).ToArray();
   }
 
-  /// <summary>A swipe right or down whose swap makes (or, with matching false, makes no) line of three.</summary>
+  /// <summary>
+  /// A swipe right or down whose swap makes (or, with matching false, makes no) line of three,
+  /// the lowest first, as a player brings a key down.
+  /// </summary>
   public static string FindSwap(int[][] board, bool matching) {
-    for (int y = 0; y < board.Length; ++y) {
+    for (int y = board.Length - 1; y >= 0; --y) {
       for (int x = 0; x < board[y].Length; ++x) {
         foreach ((int dx, int dy, string name) in new[] { (1, 0, "right"), (0, 1, "down") }) {
           if (y + dy >= board.Length || x + dx >= board[y].Length) {

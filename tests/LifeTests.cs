@@ -9,7 +9,7 @@ public class LifeTests {
   [Fact]
   public void FuelComesBackOnePerPeriodUpToABiggerTanksCapacity() {
     using (GameRun game = new GameRun()) {
-      game.Get<IPlayerCommand>().AddSkull(3);
+      game.Get<IPlayerCommand>().AddSkull(7);
       game.Run("tap MainMenu.DisplayShelter", "tap ShelterHelpMenu.CloseShelterHelp", "tap ShelterMenu.DisplayGarage", "tap GarageHelpMenu.CloseGarageHelp",
         "tap GarageMenu.DisplayTransportShop", "tap TransportShopMenu.Buy");
       ITransportData transport = game.Get<ITransportData>();
@@ -52,7 +52,7 @@ public class LifeTests {
       Assert.False(tutorial.HasTutorial());
       Assert.Equal(19, game.Get<ILimitData>().GetLimit());
 
-      game.Get<IPlayerCommand>().AddSkull(3);
+      game.Get<IPlayerCommand>().AddSkull(7);
       game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.DisplayMap");
       Assert.True(game.Scene.Screens.Contains(MenuState.ShelterHelp), string.Join(",", game.Scene.Screens));
       game.Run("tap ShelterHelpMenu.CloseShelterHelp", "tap ShelterMenu.DisplayLocation", "tap LocationMenu.DisplayShelter");
@@ -89,9 +89,9 @@ public class LifeTests {
         "tap SettingsMenu.UnlockMissions", "tap SettingsMenu.AddResources", "tap SettingsMenu.AddSkulls");
       Assert.True(game.Get<IMissionData>().CheckUnlock("mission_2_3"));
       Assert.True(game.Get<ILocationData>().CheckUnlock("location_2"));
-      Assert.Equal((money + 200, vimers + 100, fuel + 1, 1), (player.GetMoney() - 300, player.GetVimers() - 15, player.GetFuel(), game.Get<IChestData>().ChestCount));
+      Assert.Equal((money + 200, vimers + 100, fuel + 1, 1), (player.GetMoney() - 100, player.GetVimers() - 5, player.GetFuel(), game.Get<IChestData>().ChestCount));
       Assert.Equal(10, player.GetSkull());
-      Assert.Equal(3, player.GetLevel());
+      Assert.Equal(2, player.GetLevel());
     }
   }
 
@@ -116,7 +116,7 @@ public class LifeTests {
   [Fact]
   public void ProgressEquipmentBoostsAndCountersComeBackAtTheNextStart() {
     using (GameRun game = new GameRun()) {
-      game.Get<IPlayerCommand>().AddSkull(3);
+      game.Get<IPlayerCommand>().AddSkull(7);
       game.Run("tap MainMenu.DisplayShelter", "tap ShelterHelpMenu.CloseShelterHelp", "tap ShelterMenu.DisplayShop", "tap ShopHelpMenu.CloseShopHelp",
         "tap ShopMenu.DisplayHelmetShop", "tap HelmetShopMenu.Buy");
       game.Get<IBoostCommand>().Buy("slower");
@@ -139,6 +139,7 @@ public class LifeTests {
   public void QueuedAlertsShowOneAfterAnother() {
     using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().AddDamage(200);
+      game.Get<IPlayerCommand>().AddSkull(6);
       game.PlayToTheEnd();
       System.Collections.Generic.List<MenuState> shown = new System.Collections.Generic.List<MenuState>();
       for (MenuState top = game.Scene.Screens.Last(); top != MenuState.Win && shown.Count < 10; top = game.Scene.Screens.Last()) {

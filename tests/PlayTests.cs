@@ -77,12 +77,44 @@ public class PlayTests {
       Assert.Equal(new[] { MenuState.Win, MenuState.MoneyReward }, game.Scene.Screens.Take(2));
       Assert.Equal(tally.GetMoney().ToString(), game.Value("Win/moneyReward"));
       Assert.True(tally.GetSkull() > 0);
-      Assert.Equal(money + tally.GetMoney() + 50 + 100, game.Get<IPlayerData>().GetMoney());
+      Assert.Equal(money + tally.GetMoney() + 50, game.Get<IPlayerData>().GetMoney());
       Assert.Equal(tally.GetExp(), game.Get<IPlayerData>().GetExp());
       Assert.Equal(tally.GetSkull(), game.Get<IMissionData>().GetSkull("mission_1_1"));
       Assert.Equal(tally.GetExp(), game.Get<IMissionData>().GetScore("mission_1_1"));
       Assert.True(game.Get<IMissionData>().CheckUnlock("mission_1_2"));
-      Assert.Equal(2, game.Get<IPlayerData>().GetLevel());
+      Assert.Equal(tally.GetSkull(), game.Get<IPlayerData>().GetSkull());
+
+      game.Run("tap WinMenu.RestartMission", "tap MissionMenu.DisplayGame", "wait 1");
+      game.PlayToTheEnd();
+      Assert.Equal(game.Get<IMissionData>().GetSkull("mission_1_1"), game.Get<IPlayerData>().GetSkull());
+    }
+  }
+
+  [Fact]
+  public void WinningLocationOneLevelsUpOnceAndTheShelterThenLeadsToLocationTwo() {
+    using (GameRun game = GameRun.InFirstMission()) {
+      IPlayerData player = game.Get<IPlayerData>();
+      game.Get<IPlayerCommand>().AddDamage(200);
+      for (int missions = 0; missions < 5 && player.GetLevel() == 1; ++missions) {
+        game.PlayToTheEnd();
+        game.Run("wait 2");
+        Assert.Equal(MenuState.Win, game.Scene.Screens[0]);
+        Assert.Equal(game.Get<IMissionData>().GetTotalSkull(), player.GetSkull());
+        game.Run("tap WinMenu.NextMission", "tap MissionMenu.DisplayGame", "wait 1");
+        if (game.Get<ITutorialData>().HasTutorial()) {
+          game.Run("tap TutorialView.OnPointerClick", "wait 0.5", "swipe 2 0 right", "wait 1");
+        }
+      }
+      Assert.Equal(2, player.GetLevel());
+      Assert.Equal(game.Get<IResourceData>().GetLevelPoints(), game.Get<IUpgradeData>().GetPoints());
+
+      game.Get<IPlayerCommand>().AddFuel(10);
+      game.Start();
+      game.Run("tap MainMenu.DisplayShelter", "tap ShelterMenu.DisplayLocation");
+      game.Flick<LocationMenu>();
+      game.Run("tap LocationMenu.DisplayMap", "tap MissionView#3.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
+      Assert.Equal(new[] { MenuState.Game }, game.Scene.Screens);
+      Assert.Equal("mission_2_1", game.Get<IGameData>().GetMissionID());
     }
   }
 

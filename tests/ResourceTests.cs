@@ -34,7 +34,9 @@ public class ResourceTests {
     using (GameRun game = new GameRun()) {
       game.Run("tap MainMenu.DisplayShelter", "tap BoostView#0.OnPointerClick");
       Assert.Equal(MenuState.Boost, game.Scene.Screens[game.Scene.Screens.Count - 1]);
+      Assert.Equal("+20%", game.Value("Boost/value"));
       game.Run("tap BoostMenu.Buy");
+      game.Get<IBoostCommand>().AddBoost("slower");
       Assert.Equal(240, game.Get<IPlayerData>().GetMoney());
       Assert.True(game.Get<IBoostData>().CheckOwned("health"));
 
@@ -42,6 +44,7 @@ public class ResourceTests {
       Assert.Equal(20, game.Get<IResourceData>().GetHealthBoost());
       Assert.Equal(120, game.Get<ICombatData>().GetPlayerMaxHealth());
       Assert.False(game.Get<IBoostData>().CheckOwned("health"));
+      Assert.Equal(25, game.Get<ILimitData>().GetLimit());
     }
   }
 }

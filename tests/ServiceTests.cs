@@ -22,6 +22,12 @@ public class ServiceTests {
       Assert.Equal((money + 500, vimers + 50, 2), (player.GetMoney(), player.GetVimers(), game.Get<IChestData>().ChestCount));
       Assert.Equal(MenuState.PurchaseAlert, game.Scene.Screens.Last());
 
+      int fuel = player.GetFuel();
+      ITransportData transport = game.Get<ITransportData>();
+      AndroidInAppPurchaseManager.Client.AnswerNextPurchasePaid();
+      game.Run("tap PurchaseView#0.OnClick", "wait 0.5");
+      Assert.Equal(fuel + transport.GetCapacity(transport.GetTransportID()), player.GetFuel());
+
       int seen = game.Log.ToString().Length;
       game.Run("tap MainMenu.DisplayShelter", "tap MainMenu.DisplayShelter");
       Assert.DoesNotContain("showInterstitial", game.Log.ToString().Substring(seen));

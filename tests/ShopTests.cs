@@ -6,7 +6,7 @@ public class ShopTests {
   /// <summary>A level 2 player in the Shelter, its first-visit help closed.</summary>
   private static GameRun InShelter() {
     GameRun game = new GameRun();
-    game.Get<IPlayerCommand>().AddSkull(3);
+    game.Get<IPlayerCommand>().AddSkull(7);
     game.Run("tap MainMenu.DisplayShelter", "tap ShelterHelpMenu.CloseShelterHelp");
     return game;
   }

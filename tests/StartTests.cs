@@ -44,7 +44,7 @@ public class StartTests {
   [Fact]
   public void ScreensOpenWithThePlayersValuesAndEveryHelpOpensAndCloses() {
     using (GameRun game = new GameRun()) {
-      game.Get<IPlayerCommand>().AddSkull(3);
+      game.Get<IPlayerCommand>().AddSkull(7);
       game.Run("tap MainMenu.DisplayShelter");
       Assert.Equal(new[] { MenuState.Shelter, MenuState.ShelterHelp }, game.Scene.Screens);
       game.Run("tap ShelterHelpMenu.CloseShelterHelp", "tap ShelterMenu.DisplayShop", "tap ShopHelpMenu.CloseShopHelp", "tap ShopMenu.DisplayHelmetShop");
