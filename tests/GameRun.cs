@@ -17,6 +17,12 @@ public sealed class GameRun : IDisposable {
   }
 
   public StringWriter Log { get; private set; }
+
+  /// <summary>The config server stand-in stops answering, as for a player without network.</summary>
+  public void StopServer() {
+    server.Stop();
+  }
+
   public Scene Scene { get; private set; }
 
   /// <summary>A new player's first mission, started from the Mission screen on a repeatable board.</summary>
@@ -38,7 +44,7 @@ public sealed class GameRun : IDisposable {
   public void WaitForDownload() {
     for (int i = 0; i < 100 && UnityEngine.GameObject.Find("RemoteDataProviderRoutine") != null; ++i) {
       System.Threading.Thread.Sleep(20);
-      Run("wait 1");
+      Run("wait 0.1");
     }
   }
 

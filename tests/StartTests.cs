@@ -12,6 +12,11 @@ public class StartTests {
       Assert.Equal(new[] { MenuState.Main }, game.Scene.Screens);
       Assert.True(log.IndexOf("Displayed Splash") < log.IndexOf("Displayed Main"));
       Assert.DoesNotContain("Exception", log);
+
+      game.StopServer();
+      game.Start();
+      game.Run("wait 2");
+      Assert.Equal(new[] { MenuState.Main }, game.Scene.Screens);
     }
   }
 

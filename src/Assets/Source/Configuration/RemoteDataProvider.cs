@@ -61,7 +61,8 @@ namespace Assets.Source.Configuration
 			// Загрузка клиентских файлов
 			ParametersController.LoadResources();
 			// Создание потока для работы с сетью
-			var thr = new Thread(LoadThreadMethod);
+			// A connection or read that fails ends the attempt as a failed one.
+			var thr = new Thread(() => { try { LoadThreadMethod(); } catch (IOException) { } catch (SocketException) { } lock (this.doneLocker) { this.doneFlag = true; } });
 			// Загрузка версии сборки из клиентского файла
 			this.buildVersion = ParametersController.BuildVersion;
 			// Запуск потока
