@@ -149,7 +149,10 @@ public class Scene {
     return true;
   }
 
-  /// <summary>Calls the public method on the first (or #n-th) active component of the type.</summary>
+  /// <summary>
+  /// Calls the public method on the first (or #n-th) active component of the type, as a button
+  /// would, unless the component's screen takes no input (its raycaster is off).
+  /// </summary>
   public void Tap(string target, params string[] args) {
     string[] parts = target.Split('.');
     string[] typeParts = parts[0].Split('#');
@@ -157,6 +160,14 @@ public class Scene {
     MonoBehaviour component = Engine.ActiveBehaviours().Where(b => b.GetType().Name == typeParts[0]).ElementAtOrDefault(index);
     if (component == null) {
       throw new ArgumentException("No active " + parts[0]);
+    }
+    Menu screen = null;
+    for (Transform each = component.transform; each != null && screen == null; each = each.parent) {
+      screen = each.GetComponent<Menu>();
+    }
+    if (screen != null && !screen.GetComponent<GraphicRaycaster>().enabled) {
+      output.WriteLine("The " + screen.State + " screen takes no input");
+      return;
     }
     MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
       .First(m => m.Name == parts[1] && m.GetParameters().Count(p => p.ParameterType != typeof(PointerEventData)) == args.Length);
@@ -167,8 +178,15 @@ public class Scene {
     method.Invoke(component, values);
   }
 
-  /// <summary>Drags from the board cell at column x, row y through its slot's pointer handlers.</summary>
+  /// <summary>
+  /// Drags from the board cell at column x, row y through its slot's pointer handlers, unless a
+  /// screen covers the Game screen or the board is blocked.
+  /// </summary>
   public void Swipe(int x, int y, string direction) {
+    if (Screens.LastOrDefault() != MenuState.Game) {
+      output.WriteLine("The board is covered by " + Screens.LastOrDefault());
+      return;
+    }
     if (blocker.activeSelf) {
       output.WriteLine("The board is blocked");
       return;

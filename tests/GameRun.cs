@@ -113,11 +113,22 @@ public sealed class GameRun : IDisposable {
     return false;
   }
 
+  /// <summary>
+  /// Swipes, then runs frames until the board and the fight have played every step and the board
+  /// takes input again, or a screen comes over the game.
+  /// </summary>
+  public void Swipe(string swipe) {
+    Run(swipe);
+    for (int i = 0; i < 600 && Scene.Screens.Last() == MenuState.Game
+      && (Get<IFieldData>().HasAction() || Get<ICombatData>().HasAction() || UnityEngine.GameObject.Find("Blocker") != null); ++i) {
+      Run("wait 0.1");
+    }
+  }
+
   /// <summary>Plays matching swaps until the game is over or the moves run out.</summary>
   public void PlayToTheEnd() {
     for (int moves = 0; moves < 40 && !Get<IGameData>().CheckOver(); ++moves) {
-      string swap = FindSwap(Board(), true);
-      Run(swap, "wait 0.5");
+      Swipe(FindSwap(Board(), true));
     }
     Run("wait 1");
   }

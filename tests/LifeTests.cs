@@ -41,13 +41,13 @@ public class LifeTests {
       Assert.Equal(new[] { 101, 101, 103, 101, 105, 101 }, board[0]);
       Assert.Equal(0, tutorial.GetTutorialID());
 
-      game.Run("swipe 2 0 right", "wait 0.5");
+      game.Swipe("swipe 2 0 right");
       Assert.Equal(board, game.Board());
       game.Run("tap TutorialView.OnPointerClick", "wait 0.5");
       Assert.Equal(1, tutorial.GetTutorialID());
-      game.Run("swipe 0 1 right", "wait 0.5");
+      game.Swipe("swipe 0 1 right");
       Assert.Equal(board, game.Board());
-      game.Run("swipe 2 0 right", "wait 1");
+      game.Swipe("swipe 2 0 right");
       Assert.NotEqual(board, game.Board());
       Assert.False(tutorial.HasTutorial());
       Assert.Equal(19, game.Get<ILimitData>().GetLimit());
@@ -67,7 +67,8 @@ public class LifeTests {
       Assert.Equal("music_default", game.Get<IMusicData>().GetMusicID());
       game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
       Assert.Equal("music_battle_1", game.Get<IMusicData>().GetMusicID());
-      game.Run(GameRun.FindSwap(game.Board(), false), "wait 0.5", GameRun.FindSwap(game.Board(), true), "wait 0.5");
+      game.Swipe(GameRun.FindSwap(game.Board(), false));
+      game.Swipe(GameRun.FindSwap(game.Board(), true));
       string[] played = UnityEngine.Engine.ActiveBehaviours().OfType<SoundManager>().Single().GetComponentsInChildren<UnityEngine.AudioSource>()
         .SelectMany(s => s.Played).Select(c => c?.name).ToArray();
       Assert.Equal(new[] { "sound_pingpong", "sound_swap" }, played.Where(n => n == "sound_pingpong" || n == "sound_swap"));

@@ -32,11 +32,11 @@ public class PlayTests {
   public void MatchingSwapCountsAMoveAndANonMatchingSwapSwapsBack() {
     using (GameRun game = GameRun.InFirstMission()) {
       int[][] board = game.Board();
-      game.Run(GameRun.FindSwap(board, false), "wait 0.5");
+      game.Swipe(GameRun.FindSwap(board, false));
       Assert.Equal(board, game.Board());
       Assert.Equal(20, game.Get<ILimitData>().GetLimit());
 
-      game.Run(GameRun.FindSwap(board, true), "wait 0.5");
+      game.Swipe(GameRun.FindSwap(board, true));
       Assert.NotEqual(board, game.Board());
       Assert.Equal(19, game.Get<ILimitData>().GetLimit());
       Assert.True(game.Get<IResourceData>().GetExp() > 0);
@@ -48,17 +48,24 @@ public class PlayTests {
   }
 
   [Fact]
-  public void MatchesAttackTheEnemyAndTheEnemyAttacksBack() {
+  public void MatchesAttackTheEnemyAndTheEnemyAttacksBackAndTheNextEnemyShowsItsHealth() {
     using (GameRun game = GameRun.InFirstMission()) {
+      game.Get<IMissionCommand>().UnlockAll();
+      game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.DisplayMap", "tap MissionView#1.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1",
+        "tap TutorialView.OnPointerClick", "wait 0.5");
+      game.Swipe("swipe 2 0 right");
       bool playerHit = false;
-      bool enemyHit = false;
-      for (int moves = 0; moves < 8 && !game.Get<IGameData>().CheckOver(); ++moves) {
-        game.Run(GameRun.FindSwap(game.Board(), true), "wait 1");
+      int enemies = 0;
+      for (int moves = 0; moves < 20 && !game.Get<IGameData>().CheckOver(); ++moves) {
+        int health = game.Get<ICombatData>().GetEnemyHealth();
+        game.Swipe(GameRun.FindSwap(game.Board(), true));
         playerHit |= Bar(game, "playerHealth") < 100 || Bar(game, "playerDurability") < 50;
-        enemyHit |= Bar(game, "enemyHealth") < 40 || Bar(game, "enemyDurability") < 10;
+        int now = game.Get<ICombatData>().GetEnemyHealth();
+        enemies += now > health ? 1 : 0;
+        Assert.True(now == 0 || now == Bar(game, "enemyHealth"));
       }
       Assert.True(playerHit);
-      Assert.True(enemyHit);
+      Assert.True(enemies > 0);
     }
   }
 
@@ -97,12 +104,12 @@ public class PlayTests {
       game.Get<IPlayerCommand>().AddDamage(200);
       for (int missions = 0; missions < 5 && player.GetLevel() == 1; ++missions) {
         game.PlayToTheEnd();
-        game.Run("wait 2");
         Assert.Equal(MenuState.Win, game.Scene.Screens[0]);
         Assert.Equal(game.Get<IMissionData>().GetTotalSkull(), player.GetSkull());
         game.Run("tap WinMenu.NextMission", "tap MissionMenu.DisplayGame", "wait 1");
         if (game.Get<ITutorialData>().HasTutorial()) {
-          game.Run("tap TutorialView.OnPointerClick", "wait 0.5", "swipe 2 0 right", "wait 1");
+          game.Run("tap TutorialView.OnPointerClick", "wait 0.5");
+          game.Swipe("swipe 2 0 right");
         }
       }
       Assert.Equal(2, player.GetLevel());
@@ -110,9 +117,8 @@ public class PlayTests {
 
       game.Get<IPlayerCommand>().AddFuel(10);
       game.Start();
-      game.Run("tap MainMenu.DisplayShelter", "tap ShelterMenu.DisplayLocation");
-      game.Flick<LocationMenu>();
-      game.Run("tap LocationMenu.DisplayMap", "tap MissionView#3.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
+      game.Run("tap MainMenu.DisplayShelter", "tap ShelterMenu.DisplayLocation", "tap LocationView#1.OnPointerClick",
+        "tap MissionView#3.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
       Assert.Equal(new[] { MenuState.Game }, game.Scene.Screens);
       Assert.Equal("mission_2_1", game.Get<IGameData>().GetMissionID());
     }
@@ -122,7 +128,7 @@ public class PlayTests {
   public void OutOfMovesLosesAndARevivePaidInMoneyGivesMovesBack() {
     using (GameRun game = GameRun.InFirstMission()) {
       game.Get<ILimitCommand>().Remove(19);
-      game.Run(GameRun.FindSwap(game.Board(), true), "wait 1");
+      game.Swipe(GameRun.FindSwap(game.Board(), true));
       Assert.Equal(MenuState.Lose, game.Scene.Screens.Last());
       Assert.True(game.Get<IGameData>().CheckLimitExpire());
 
@@ -140,19 +146,26 @@ public class PlayTests {
     using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().RemoveMoney(1000);
       game.Get<ILimitCommand>().Remove(19);
-      game.Run(GameRun.FindSwap(game.Board(), true), "wait 1", "tap LoseMenu.Revive", "tap ReviveMenu.Revive");
+      game.Swipe(GameRun.FindSwap(game.Board(), true));
+      game.Run("tap LoseMenu.Revive", "tap ReviveMenu.Revive");
       Assert.Equal(MenuState.MoneyAlert, game.Scene.Screens.Last());
       Assert.True(game.Get<IGameData>().CheckOver());
     }
   }
 
   [Fact]
-  public void PauseStopsGameTimeAndRestartStartsTheSameMissionAgain() {
+  public void PauseRightAfterASwipeHoldsTheGameAndRestartStartsTheSameMissionAgain() {
     using (GameRun game = GameRun.InFirstMission()) {
-      game.Run("tap GameMenu.DisplayPause");
+      game.Run(GameRun.FindSwap(game.Board(), true), "tap GameMenu.DisplayPause");
       Assert.Equal(0f, UnityEngine.Time.timeScale);
+      (int, int, int) held = (game.Get<ILimitData>().GetLimit(), game.Get<ICombatData>().GetEnemyHealth(), game.Get<ICombatData>().GetPlayerHealth());
+      game.Run("wait 5", GameRun.FindSwap(game.Board(), true));
+      Assert.Equal(held, (game.Get<ILimitData>().GetLimit(), game.Get<ICombatData>().GetEnemyHealth(), game.Get<ICombatData>().GetPlayerHealth()));
       game.Run("tap PauseMenu.ClosePause");
       Assert.Equal(1f, UnityEngine.Time.timeScale);
+      game.Swipe(GameRun.FindSwap(game.Board(), true));
+      Assert.Equal(18, game.Get<ILimitData>().GetLimit());
+
       game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.RestartMission");
       Assert.Equal(new[] { MenuState.Mission }, game.Scene.Screens);
       Assert.Equal(1f, UnityEngine.Time.timeScale);
@@ -160,6 +173,8 @@ public class PlayTests {
       Assert.Equal(6, game.Get<IPlayerData>().GetFuel());
       Assert.Equal("mission_1_1", game.Get<IGameData>().GetMissionID());
       Assert.Equal(20, game.Get<ILimitData>().GetLimit());
+      game.PlayToTheEnd();
+      Assert.Contains(game.Scene.Screens[0], new[] { MenuState.Win, MenuState.Lose });
     }
   }
 
@@ -169,7 +184,8 @@ public class PlayTests {
       Assert.True(game.Get<ICombatData>().CheckEnemyHealth());
       game.Get<IMissionCommand>().UnlockAll();
       game.Get<IPlayerCommand>().AddSkull(10);
-      game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.DisplayMap", "tap MissionView#3.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
+      game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.DisplayMap", "tap ShelterMenu.DisplayLocation", "tap LocationView#1.OnPointerClick",
+        "tap MissionView#3.OnPointerClick", "tap SkullAlertMenu.BuyPass", "tap MissionMenu.DisplayGame", "wait 1");
       Assert.Equal("mission_2_1", game.Get<IGameData>().GetMissionID());
       Assert.False(game.Get<ICombatData>().CheckEnemyHealth());
     }
@@ -189,7 +205,7 @@ public class PlayTests {
     using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().RemoveDamage(1000);
       for (int moves = 0; moves < 19 && !game.Get<IProgressData>().CheckTaskComplete(); ++moves) {
-        game.Run(GameRun.FindSwap(game.Board(), true), "wait 0.5");
+        game.Swipe(GameRun.FindSwap(game.Board(), true));
       }
       Assert.True(game.Get<IGameData>().CheckComplete());
       Assert.False(game.Get<IGameData>().CheckOver());

@@ -60,30 +60,42 @@ public class StartTests {
       game.Run("tap CharacterHelpMenu.CloseCharacterHelpMenu", "tap CharacterMenu.CloseCharacter", "tap TrailerMenu.DisplayShelter");
       Assert.Equal(MenuState.Shelter, game.Scene.Screens.Last());
 
-      (string open, MenuState help, string close)[] helps = {
-        ("ShelterMenu.DisplayShelterHelp", MenuState.ShelterHelp, "ShelterHelpMenu.CloseShelterHelp"),
-        ("HelmetMenu.DisplayHelmetHelp", MenuState.HelmetHelp, "HelmetHelpMenu.CloseHelmetHelp"),
-        ("HelmetShopMenu.DisplayHelmetShopHelp", MenuState.HelmetShopHelp, "HelmetShopHelpMenu.CloseHelmetShopHelp"),
-        ("WeaponMenu.DisplayWeaponHelp", MenuState.WeaponHelp, "WeaponHelpMenu.CloseWeaponHelp"),
-        ("WeaponShopMenu.DisplayWeaponShopHelp", MenuState.WeaponShopHelp, "WeaponShopHelpMenu.CloseWeaponShopHelp"),
-        ("ArmorMenu.DisplayArmorHelp", MenuState.ArmorHelp, "ArmorHelpMenu.CloseArmorHelp"),
-        ("ArmorShopMenu.DisplayArmorShopHelp", MenuState.ArmorShopHelp, "ArmorShopHelpMenu.CloseArmorShopHelp"),
-        ("TransportMenu.DisplayTransportHelp", MenuState.TransportHelp, "TransportHelpMenu.CloseTransportHelp"),
-        ("TransportShopMenu.DisplayTransportShopHelp", MenuState.TransportShopHelp, "TransportShopHelpMenu.CloseTransportShopHelp"),
-        ("ChestMenu.DisplayChestHelp", MenuState.ChestHelp, "ChestHelpMenu.CloseChestHelp"),
-        ("UpgradeMenu.DisplayUpgradeHelp", MenuState.UpgradeHelp, "UpgradeHelpMenu.CloseUpgradeHelp"),
-        ("CharacterMenu.DisplayCharacterHelp", MenuState.CharacterHelp, "CharacterHelpMenu.CloseCharacterHelpMenu"),
-        ("GarageMenu.DisplayShopHelp", MenuState.GarageHelp, "GarageHelpMenu.CloseGarageHelp"),
-        ("ShopMenu.DisplayShopHelp", MenuState.ShopHelp, "ShopHelpMenu.CloseShopHelp"),
-        ("TrailerMenu.DisplayTrailerHelp", MenuState.TrailerHelp, "TrailerHelpMenu.CloseTrailerHelp"),
+      // Each help from its own screen, reached from the Shelter and left back to it.
+      (string to, string open, MenuState help, string close, string back)[] helps = {
+        ("", "ShelterMenu.DisplayShelterHelp", MenuState.ShelterHelp, "ShelterHelpMenu.CloseShelterHelp", ""),
+        ("ShelterMenu.DisplayTrailer TrailerMenu.DisplayHelmet", "HelmetMenu.DisplayHelmetHelp", MenuState.HelmetHelp, "HelmetHelpMenu.CloseHelmetHelp", "HelmetMenu.CloseHelmet TrailerMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayShop ShopMenu.DisplayHelmetShop", "HelmetShopMenu.DisplayHelmetShopHelp", MenuState.HelmetShopHelp, "HelmetShopHelpMenu.CloseHelmetShopHelp", "HelmetShopMenu.CloseHelmetShop ShopMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayTrailer TrailerMenu.DisplayWeapon", "WeaponMenu.DisplayWeaponHelp", MenuState.WeaponHelp, "WeaponHelpMenu.CloseWeaponHelp", "WeaponMenu.CloseWeapon TrailerMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayShop ShopMenu.DisplayWeaponShop", "WeaponShopMenu.DisplayWeaponShopHelp", MenuState.WeaponShopHelp, "WeaponShopHelpMenu.CloseWeaponShopHelp", "WeaponShopMenu.CloseWeaponShop ShopMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayTrailer TrailerMenu.DisplayArmor", "ArmorMenu.DisplayArmorHelp", MenuState.ArmorHelp, "ArmorHelpMenu.CloseArmorHelp", "ArmorMenu.CloseArmor TrailerMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayShop ShopMenu.DisplayArmorShop", "ArmorShopMenu.DisplayArmorShopHelp", MenuState.ArmorShopHelp, "ArmorShopHelpMenu.CloseArmorShopHelp", "ArmorShopMenu.CloseArmorShop ShopMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayGarage GarageMenu.DisplayTransport", "TransportMenu.DisplayTransportHelp", MenuState.TransportHelp, "TransportHelpMenu.CloseTransportHelp", "TransportMenu.CloseTransport GarageMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayGarage GarageMenu.DisplayTransportShop", "TransportShopMenu.DisplayTransportShopHelp", MenuState.TransportShopHelp, "TransportShopHelpMenu.CloseTransportShopHelp", "TransportShopMenu.CloseTransportShop GarageMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayTrailer TrailerMenu.DisplayChest", "ChestMenu.DisplayChestHelp", MenuState.ChestHelp, "ChestHelpMenu.CloseChestHelp", "ChestMenu.CloseChest TrailerMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayCharacter CharacterMenu.DisplayUpgrade", "UpgradeMenu.DisplayUpgradeHelp", MenuState.UpgradeHelp, "UpgradeHelpMenu.CloseUpgradeHelp", "UpgradeMenu.CloseUpgrage CharacterMenu.CloseCharacter"),
+        ("ShelterMenu.DisplayCharacter", "CharacterMenu.DisplayCharacterHelp", MenuState.CharacterHelp, "CharacterHelpMenu.CloseCharacterHelpMenu", "CharacterMenu.CloseCharacter"),
+        ("ShelterMenu.DisplayGarage", "GarageMenu.DisplayShopHelp", MenuState.GarageHelp, "GarageHelpMenu.CloseGarageHelp", "GarageMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayShop", "ShopMenu.DisplayShopHelp", MenuState.ShopHelp, "ShopHelpMenu.CloseShopHelp", "ShopMenu.DisplayShelter"),
+        ("ShelterMenu.DisplayTrailer", "TrailerMenu.DisplayTrailerHelp", MenuState.TrailerHelp, "TrailerHelpMenu.CloseTrailerHelp", "TrailerMenu.DisplayShelter"),
       };
-      foreach ((string open, MenuState help, string close) in helps) {
+      foreach ((string to, string open, MenuState help, string close, string back) in helps) {
+        foreach (string step in to.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) {
+          game.Run("tap " + step);
+          if (game.Scene.Screens.Last().ToString().EndsWith("Help")) {
+            game.Run("tap " + game.Scene.Screens.Last() + (game.Scene.Screens.Last() == MenuState.CharacterHelp ? "Menu.CloseCharacterHelpMenu" : "Menu.Close" + game.Scene.Screens.Last()));
+          }
+        }
         game.Run("tap " + open);
         Assert.True(game.Scene.Screens.Last() == help, open);
         game.Run("tap " + close);
         Assert.DoesNotContain(help, game.Scene.Screens);
+        foreach (string step in back.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) {
+          game.Run("tap " + step);
+        }
+        Assert.Equal(MenuState.Shelter, game.Scene.Screens.Last());
       }
       Assert.DoesNotContain("Error", game.Log.ToString());
+      Assert.DoesNotContain("takes no input", game.Log.ToString());
     }
   }
 

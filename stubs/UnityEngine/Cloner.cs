@@ -120,8 +120,8 @@ namespace UnityEngine {
 
     /// <summary>
     /// A blank prefab of the component type: the component, the ones it requires, the values of
-    /// the data (by default the view's own data under Resources/Prefabs), and each other serialized
-    /// Unity-object field filled with a blank named after the field.
+    /// the data (by default the view's own data under Resources/Prefabs; "$position" places it),
+    /// and each other serialized Unity-object field filled with a blank named after the field.
     /// </summary>
     public static Component Blank(Type type, string name, JObject data = null) {
       return Blank(type, name, 0, data);
@@ -134,6 +134,9 @@ namespace UnityEngine {
       if (data != null) {
         foreach (JToken other in data["$components"] ?? new JArray()) {
           gameObject.AddComponentSilently(TypeNamed((string)other));
+        }
+        if (data["$position"] != null) {
+          gameObject.transform.position = data["$position"].ToObject<Vector3>();
         }
         Apply(component, data);
       }
