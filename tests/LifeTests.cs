@@ -34,8 +34,9 @@ public class LifeTests {
   [Fact]
   public void TutorialStepsDriveTheBoardAndHelpPanelsShowOnce() {
     using (GameRun game = new GameRun()) {
+      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayMap");
       game.Get<IMissionCommand>().UnlockAll();
-      game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayMap", "tap MissionView#1.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
+      game.Run("tap MissionView#1.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
       ITutorialData tutorial = game.Get<ITutorialData>();
       int[][] board = game.Board();
       Assert.Equal(new[] { 101, 101, 103, 101, 105, 101 }, board[0]);
@@ -67,13 +68,14 @@ public class LifeTests {
       Assert.Equal("music_default", game.Get<IMusicData>().GetMusicID());
       game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayGame", "wait 1");
       Assert.Equal("music_battle_1", game.Get<IMusicData>().GetMusicID());
+      int seen = game.Log.ToString().Length;
       game.Swipe(GameRun.FindSwap(game.Board(), false));
       game.Swipe(GameRun.FindSwap(game.Board(), true));
-      string[] played = UnityEngine.Engine.ActiveBehaviours().OfType<SoundManager>().Single().GetComponentsInChildren<UnityEngine.AudioSource>()
-        .SelectMany(s => s.Played).Select(c => c?.name).ToArray();
-      Assert.Equal(new[] { "sound_pingpong", "sound_swap" }, played.Where(n => n == "sound_pingpong" || n == "sound_swap"));
+      string[] played = game.Log.ToString().Substring(seen).Split('\n').Where(l => l.StartsWith("[Audio]")).Select(l => l.Substring(l.LastIndexOf(' ') + 1)).ToArray();
+      Assert.Equal(new[] { "sound_pingpong", "sound_swap", "sound_match" }, played);
 
-      game.Run("tap VolumeSubMenu.SoundClick true", "tap VolumeSubMenu.MusicClick true");
+      game.Run("tap GameMenu.DisplayPause", "tap VolumeSubMenu.SoundClick true", "tap VolumeSubMenu.MusicClick true");
+      Assert.Contains("[Audio] mute ", game.Log.ToString());
       game.Start();
       Assert.True(game.Get<ISoundData>().GetMute());
       Assert.True(game.Get<IMusicData>().GetMute());

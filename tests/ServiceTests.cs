@@ -9,6 +9,7 @@ public class ServiceTests {
       game.Run("tap MainMenu.DisplayShelter", "tap MissionMenu.DisplayMap", "tap MapMenu.DisplayIAP", "wait 0.5");
       Assert.Equal(MenuState.Purchase, game.Scene.Screens.Last());
       Assert.Contains(game.Scene.Values(), v => v.EndsWith(": Starter pack"));
+      Assert.Contains("Purchase/fuelPurchase/price: 0.99 USD", game.Scene.Values());
       IPlayerData player = game.Get<IPlayerData>();
       int money = player.GetMoney(), vimers = player.GetVimers();
 
@@ -39,10 +40,25 @@ public class ServiceTests {
     using (GameRun game = new GameRun()) {
       game.Run("tap MainMenu.DisplayShelter");
       Assert.Contains("[Chartboost] showInterstitial Home Screen", game.Log.ToString());
+      game.Run("tap MissionMenu.DisplayMap", "tap MapMenu.DisplayIAP");
       int vimers = game.Get<IPlayerData>().GetVimers();
       game.Run("tap RewardedVideoSubmenu.OnPlayRewardedVideoBottomPressed", "wait 0.5");
       Assert.Equal(vimers + 5, game.Get<IPlayerData>().GetVimers());
       Assert.True(game.Get<IAdData>().IsMoreTimeNeededToWait());
+    }
+  }
+
+  [Fact]
+  public void EveryThirdFinishedGameShowsAnInterstitial() {
+    using (GameRun game = GameRun.InFirstMission()) {
+      game.Get<IPlayerCommand>().AddFuel(10);
+      for (int games = 0; games < 6; ++games) {
+        game.Get<ILimitCommand>().Remove(19);
+        game.Swipe(GameRun.FindSwap(game.Board(), true));
+        game.Run("wait 1", "tap " + game.Scene.Screens[0] + "Menu.RestartMission", "tap MissionMenu.DisplayGame", "wait 1");
+      }
+      string log = game.Log.ToString();
+      Assert.Equal(2, log.Split('\n').Count(l => l.StartsWith("[Chartboost] showInterstitial") && !l.EndsWith("Home Screen")));
     }
   }
 

@@ -28,7 +28,7 @@ public class GoogleProductTemplate {
   public float Price;
   public string PriceCurrencyCode;
 
-  public string LocalizedPrice { get { return Price.ToString("0.00", CultureInfo.InvariantCulture) + " " + PriceCurrencyCode; } }
+  public string LocalizedPrice { get { return Price.ToString("0.00", CultureInfo.InvariantCulture); } }
 }
 
 public class GoogleProductInventory {

@@ -1,5 +1,6 @@
 // Stand-in for the Chartboost ads SDK: no ad network; each call prints one line, cached ads are
-// ready, and a shown rewarded video reports that it was completed.
+// ready and, as with the SDK's autocache, stay cached after a show, and a shown rewarded video
+// reports that it was completed.
 using System;
 using UnityEngine;
 
@@ -42,7 +43,6 @@ namespace ChartboostSDK {
     }
 
     public static void showInterstitial(CBLocation location) {
-      cached.Remove(location);
       Debug.Log("[Chartboost] showInterstitial " + location);
     }
 
@@ -55,7 +55,6 @@ namespace ChartboostSDK {
     }
 
     public static void showRewardedVideo(CBLocation location) {
-      cached.Remove(location);
       Debug.Log("[Chartboost] showRewardedVideo " + location);
       didCompleteRewardedVideo?.Invoke(location, 1);
     }

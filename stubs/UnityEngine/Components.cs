@@ -65,22 +65,34 @@ namespace UnityEngine {
   public class AudioClip : Object {
   }
 
+  /// <summary>No sound device: each clip or track that starts to play and each change of mute prints one line.</summary>
   public class AudioSource : Behaviour {
+    private bool muted;
+
     public AudioClip clip { get; set; }
     public float volume { get; set; } = 1;
-    public bool mute { get; set; }
     public bool loop { get; set; }
     public bool isPlaying { get; private set; }
 
-    public void Play() {
-      isPlaying = clip != null;
+    public bool mute {
+      get { return muted; }
+      set {
+        if (value != muted) {
+          Debug.Log("[Audio] " + (value ? "mute " : "unmute ") + name);
+        }
+        muted = value;
+      }
     }
 
-    /// <summary>The clips played one shot, in order, for a run to read back.</summary>
-    public List<AudioClip> Played { get; } = new List<AudioClip>();
+    public void Play() {
+      isPlaying = clip != null;
+      if (isPlaying) {
+        Debug.Log("[Audio] " + name + " plays " + clip.name);
+      }
+    }
 
     public void PlayOneShot(AudioClip oneShot) {
-      Played.Add(oneShot);
+      Debug.Log("[Audio] " + name + " plays " + oneShot?.name);
     }
   }
 
