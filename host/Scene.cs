@@ -49,11 +49,12 @@ public class Scene {
     List<Type> screens = game.GetTypes().Where(t => t.IsSubclassOf(typeof(Menu)) && !t.IsAbstract)
       .OrderBy(t => t != typeof(SplashMenu)).ThenBy(t => t.Name).ToList();
     Set("active", true);
+    Menu[] menus = screens.Select(t => (Menu)Cloner.Blank(t, t.Name)).ToArray();
     // A screen takes input only once displayed: its raycaster starts off, as in the scene.
-    Set("menus", screens.Select(t => (Menu)Cloner.Blank(t, t.Name)).ToArray());
-    foreach (Menu menu in (Menu[])typeof(MenuManager).GetField("menus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager)) {
+    foreach (Menu menu in menus) {
       menu.GetComponent<GraphicRaycaster>().enabled = false;
     }
+    Set("menus", menus);
     Set("initialState", MenuState.Splash);
     Set("delay", SplashDelay);
     Set("columns", 1);

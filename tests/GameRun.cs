@@ -58,6 +58,13 @@ public sealed class GameRun : IDisposable {
     return Scene.Get<T>();
   }
 
+  /// <summary>Closes the top screen through its own Close button.</summary>
+  public void CloseTop() {
+    MenuState top = Scene.Screens.Last();
+    Menu menu = UnityEngine.Engine.ActiveBehaviours().OfType<Menu>().First(m => m.State == top);
+    Run("tap " + menu.GetType().Name + "." + menu.GetType().GetMethods().First(m => m.Name.StartsWith("Close")).Name);
+  }
+
   /// <summary>The value that `show` prints for the path, or null.</summary>
   public string Value(string path) {
     return Scene.Values().Where(l => l.StartsWith(path + ": ")).Select(l => l.Substring(path.Length + 2)).FirstOrDefault();

@@ -147,8 +147,7 @@ public class LifeTests {
       System.Collections.Generic.List<MenuState> shown = new System.Collections.Generic.List<MenuState>();
       for (MenuState top = game.Scene.Screens.Last(); top != MenuState.Win && shown.Count < 10; top = game.Scene.Screens.Last()) {
         shown.Add(top);
-        Menu menu = UnityEngine.Engine.ActiveBehaviours().OfType<Menu>().First(m => m.State == top);
-        game.Run("tap " + menu.GetType().Name + "." + menu.GetType().GetMethods().First(m => m.Name.StartsWith("Close")).Name);
+        game.CloseTop();
       }
       Assert.Equal(MenuState.MoneyReward, shown[0]);
       Assert.Contains(MenuState.LevelAlert, shown);

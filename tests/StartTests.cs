@@ -82,7 +82,7 @@ public class StartTests {
         foreach (string step in to.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) {
           game.Run("tap " + step);
           if (game.Scene.Screens.Last().ToString().EndsWith("Help")) {
-            game.Run("tap " + game.Scene.Screens.Last() + (game.Scene.Screens.Last() == MenuState.CharacterHelp ? "Menu.CloseCharacterHelpMenu" : "Menu.Close" + game.Scene.Screens.Last()));
+            game.CloseTop();
           }
         }
         game.Run("tap " + open);
