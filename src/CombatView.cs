@@ -47,6 +47,7 @@ public class CombatView : View {
 
 	[Inject] public IGameData GameData { get; set; }
 	[Inject] public ICombatData CombatData { get; set; }
+	[Inject] public IFieldData FieldData { get; set; }
 	[Inject] public IHelmetData HelmetData { get; set; }
 	[Inject] public IWeaponData WeaponData { get; set; }
 	[Inject] public IArmorData ArmorData { get; set; }
@@ -444,11 +445,11 @@ public class CombatView : View {
 	private void Stable (CombatAction combatAction) {}
 
 	/// <summary>
-	/// The blocker is active exactly when CheckOver returns true, blocking input once the game is
-	/// over.
+	/// The blocker stays active once the game is over, and while the board still has steps to
+	/// play, such as the finish-him turn that this Stable's win check has just queued.
 	/// </summary>
 	private void EnableControl() {
-		bool control = GameData.CheckOver();
+		bool control = GameData.CheckOver() || FieldData.HasAction();
 		blocker.SetActive(control);
 	}
 

@@ -117,8 +117,11 @@ public class PlayTests {
 
       game.Get<IPlayerCommand>().AddFuel(10);
       game.Start();
-      game.Run("tap MainMenu.DisplayShelter", "tap ShelterMenu.DisplayLocation", "tap LocationView#1.OnPointerClick",
-        "tap MissionView#3.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
+      game.Run("tap MainMenu.DisplayShelter", "tap ShelterMenu.DisplayLocation", "tap UIScrollCenter#4.Right", "wait 0.5");
+      Assert.Equal("Location 2", game.Value("Location/title"));
+      game.Run("tap UIScrollCenter#4.Left", "wait 0.5");
+      Assert.Equal("Location 1", game.Value("Location/title"));
+      game.Run("tap UIScrollCenter#4.Right", "wait 0.5", "tap LocationMenu.DisplayMap", "tap MissionView#3.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1");
       Assert.Equal(new[] { MenuState.Game }, game.Scene.Screens);
       Assert.Equal("mission_2_1", game.Get<IGameData>().GetMissionID());
     }
@@ -204,11 +207,22 @@ public class PlayTests {
   public void TasksDoneWithTheEnemyAliveCallToFinishHimThenItsDeathWins() {
     using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().RemoveDamage(1000);
-      for (int moves = 0; moves < 19 && !game.Get<IProgressData>().CheckTaskComplete(); ++moves) {
-        game.Swipe(GameRun.FindSwap(game.Board(), true));
+      // Each swipe goes as soon as the board takes input again, as a quick player's does.
+      bool Blocked() => UnityEngine.GameObject.Find("Blocker") != null;
+      void WaitUntil(System.Func<bool> done) {
+        for (int i = 0; i < 600 && !done(); ++i) {
+          game.Run("wait 0.02");
+        }
+      }
+      for (int moves = 0; moves < 19 && !game.Get<IGameData>().CheckComplete(); ++moves) {
+        game.Run(GameRun.FindSwap(game.Board(), true));
+        WaitUntil(Blocked);
+        WaitUntil(() => !Blocked());
       }
       Assert.True(game.Get<IGameData>().CheckComplete());
       Assert.False(game.Get<IGameData>().CheckOver());
+      // The input comes back once the finish-him turn has played, so the next swipe's damage counts.
+      Assert.False(game.Get<IFieldData>().HasAction() || game.Get<ICombatData>().HasAction());
 
       game.Get<IPlayerCommand>().AddDamage(1000);
       game.PlayToTheEnd();

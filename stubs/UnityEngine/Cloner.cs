@@ -143,6 +143,17 @@ namespace UnityEngine {
       foreach (Component each in gameObject.components.ToList()) {
         FillBlanks(each, depth);
       }
+      // A list element whose data names a "$parent" (a path of names under this blank) stands
+      // there once the blanks are filled, as the pages of a scroll stand under its content.
+      foreach (JProperty property in data?.Properties().Where(p => p.Value is JArray) ?? Enumerable.Empty<JProperty>()) {
+        JArray items = (JArray)property.Value;
+        for (int i = 0; i < items.Count; ++i) {
+          if (items[i] is JObject item && item["$parent"] != null) {
+            Transform parent = ((string)item["$parent"]).Split('/').Aggregate(gameObject.transform, (at, name) => at.Find(name));
+            gameObject.transform.Find(property.Name + i).SetParent(parent, false);
+          }
+        }
+      }
       return component;
     }
 
