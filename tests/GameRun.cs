@@ -127,10 +127,13 @@ public sealed class GameRun : IDisposable {
   public void Swipe(string swipe) {
     Run(swipe);
     for (int i = 0; i < 600 && Scene.Screens.Last() == MenuState.Game
-      && (Get<IFieldData>().HasAction() || Get<ICombatData>().HasAction() || UnityEngine.GameObject.Find("Blocker") != null); ++i) {
+      && (Get<IFieldData>().HasAction() || Get<ICombatData>().HasAction() || Blocked); ++i) {
       Run("wait 0.1");
     }
   }
+
+  /// <summary>Whether the board's blocker is on, so that it takes no swipe.</summary>
+  public bool Blocked => UnityEngine.GameObject.Find("Blocker") != null;
 
   /// <summary>Plays matching swaps until the game is over or the moves run out.</summary>
   public void PlayToTheEnd() {

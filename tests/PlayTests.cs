@@ -208,7 +208,6 @@ public class PlayTests {
     using (GameRun game = GameRun.InFirstMission()) {
       game.Get<IPlayerCommand>().RemoveDamage(1000);
       // Each swipe goes as soon as the board takes input again, as a quick player's does.
-      bool Blocked() => UnityEngine.GameObject.Find("Blocker") != null;
       void WaitUntil(System.Func<bool> done) {
         for (int i = 0; i < 600 && !done(); ++i) {
           game.Run("wait 0.02");
@@ -216,8 +215,8 @@ public class PlayTests {
       }
       for (int moves = 0; moves < 19 && !game.Get<IGameData>().CheckComplete(); ++moves) {
         game.Run(GameRun.FindSwap(game.Board(), true));
-        WaitUntil(Blocked);
-        WaitUntil(() => !Blocked());
+        WaitUntil(() => game.Blocked);
+        WaitUntil(() => !game.Blocked);
       }
       Assert.True(game.Get<IGameData>().CheckComplete());
       Assert.False(game.Get<IGameData>().CheckOver());
