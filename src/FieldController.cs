@@ -929,7 +929,7 @@ public class FieldController : IFieldData, IFieldCommand
                 {
                     // require fix level design
                     GameCommand.Exit();
-                    break;
+                    return;
                 }
             }
             else
@@ -2033,7 +2033,7 @@ public class FieldController : IFieldData, IFieldCommand
         for (int i = 0; i < count; i++)
         {
             T item = items[i];
-            int seed = UnityEngine.Random.Range(0, itemList.Count);
+            int seed = UnityEngine.Random.Range(0, itemList.Count + 1);
             itemList.Insert(seed, item);
         }
         return itemList;

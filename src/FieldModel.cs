@@ -24,9 +24,9 @@ public static class Extension
         // The loop does nothing for zero or one element.
         for (int a = count - 1; a > 0; a--)
         {
-            // The integer Range excludes its upper bound, so rand is at most a-1. Every element
-            // ends up moved from its starting slot, for example [x,y] always becomes [y,x].
-            int rand = Random.Range(0, a);
+            // The integer Range excludes its upper bound, so rand is at most a and an element may
+            // stay in its slot.
+            int rand = Random.Range(0, a + 1);
             T buff = collection[a];
             collection[a] = collection[rand];
             collection[rand] = buff;

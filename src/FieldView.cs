@@ -231,7 +231,8 @@ public class FieldView : View
   /// <summary>
   /// The order matters. FieldAction runs before DelayAction, so for Compress, Shift, Spawn and
   /// Special the delay computed from the animations is kept, because DelayAction leaves those
-  /// states alone. Destruct, Explode, Create and Remove can only lengthen the current delay.
+  /// states alone or only lengthens it. Destruct, Explode, Create and Remove can only lengthen the
+  /// current delay.
   /// </summary>
   private void ExecuteAction(FieldAction fieldAction)
   {
@@ -460,7 +461,7 @@ public class FieldView : View
         break;
 
       case FieldState.Special:
-        delay = specialDuration;
+        delay = Mathf.Max(delay, specialDuration);
         break;
 
       case FieldState.Fire:
@@ -794,6 +795,7 @@ public class FieldView : View
   /// </summary>
   private void Spawn(FieldAction fieldAction)
   {
+    delay = spawnDuration;
     SpawnCount(fieldAction.Actions);
 
     foreach (var itemAction in fieldAction.Actions)
@@ -878,6 +880,7 @@ public class FieldView : View
 
   private void Special(FieldAction fieldAction)
   {
+    delay = specialDuration;
     SpawnCount(fieldAction.Actions);
 
     foreach (var itemAction in fieldAction.Actions)

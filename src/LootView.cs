@@ -109,9 +109,21 @@ public class LootView : View
 
         Destroy(target.gameObject);
 
-        // If the object is destroyed before the end, this line never runs and the slot stays
-        // counted.
         count -= 1;
+    }
+
+    /// <summary>
+    /// Disabling the view stops the flights before their end, so their icons go and the cap counts
+    /// from zero again.
+    /// </summary>
+    private void OnDisable()
+    {
+        foreach (Transform loot in lootContainer)
+        {
+            Destroy(loot.gameObject);
+        }
+
+        count = 0;
     }
 
     private UISlot GetSlot(Position position)

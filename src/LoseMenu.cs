@@ -107,7 +107,7 @@ public class LoseMenu : Menu
     }
 
     /// <summary>
-    /// Skull markers are placed as fractions of the exp range, e.g. min 100, max 300, skull exp 50
+    /// Skull markers are placed as fractions of the exp range, e.g. min 100, max 300, skull exp 150
     /// gives 0.25.
     /// </summary>
     private void OnStartGame()
@@ -123,7 +123,7 @@ public class LoseMenu : Menu
         for (int index = 0; index < skullExp.Length; index++)
         {
             var exp = skullExp[index];
-            var value = (float)exp / (float)totalExp;
+            var value = (float)(exp - minExp) / (float)totalExp;
             skulls[index].SetExp(value);
         }
 

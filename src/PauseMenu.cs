@@ -164,10 +164,10 @@ public class PauseMenu : Menu
         for (int i = 0, length = skullExps.Length; i < length; i++)
         {
             SkullView skull = skulls[i];
-            // This is the threshold as a fraction of the max-min span: 300 with min 100 and max
-            // 600 gives 0.6. If min equals max this is a float division by zero, which gives
+            // This is the threshold's distance from min as a fraction of the max-min span: 400
+            // with min 100 and max 600 gives 0.6. If min equals max this is a float division by zero, which gives
             // infinity or NaN instead of throwing.
-            float skullExp = ((float)skullExps[i]) / ((float)bound);
+            float skullExp = ((float)(skullExps[i] - minReward)) / ((float)bound);
 
             skull.SetExp(skullExp);
             skull.SetIcon(disableSkull);

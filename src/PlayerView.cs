@@ -58,12 +58,15 @@ public class PlayerView : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the glow before the trigger; with redGlow off the glow coroutine would iterate a null
-    /// array.
+    /// Starts the glow before the trigger; with redGlow off there are no glow materials and only the
+    /// trigger fires.
     /// </summary>
     public void Super()
     {
-        StartCoroutine(StartRedGlowForWeapons());
+        if (redGlow)
+        {
+            StartCoroutine(StartRedGlowForWeapons());
+        }
 
         animator.SetTrigger("Super");
     }
@@ -160,7 +163,7 @@ public class PlayerView : MonoBehaviour
                 // renderers and not other objects sharing the asset.
                 foreach (Material elementMaterial in elementRenderer.materials)
                 {
-                    var hasIntencityProperty = elementMaterial.HasProperty(IntencityParameter);
+                    var hasIntencityProperty = elementMaterial != null && elementMaterial.HasProperty(IntencityParameter);
                     var notContains = !allSharedMaterials.Contains(elementMaterial);
 
                     if (elementMaterial != null)

@@ -15,8 +15,8 @@ public class ProgressController : IProgressData, IProgressCommand, IProgressList
 
     public int GetTaskProgress(int index) { return progressModel.tasks[index].progress; }
     public int GetTaskTarget(int index) { return progressModel.tasks[index].target; }
-    public string GetTaskItem(int index) { string missionID = progressModel.missionID; MissionInfo missionInfo = ConfigData.GetMission(missionID); TaskInfo task = missionInfo.Tasks[index]; return task.Item; }
-    public Sprite GetTaskIcon(int index) { string missionID = progressModel.missionID; MissionInfo missionInfo = ConfigData.GetMission(missionID); TaskInfo task = missionInfo.Tasks[index]; return SpriteData[task.Icon]; }
+    public string GetTaskItem(int index) { return progressModel.tasks[index].item; }
+    public Sprite GetTaskIcon(int index) { string missionID = progressModel.missionID; MissionInfo missionInfo = ConfigData.GetMission(missionID); string item = GetTaskItem(index); TaskInfo task = System.Array.Find(missionInfo.Tasks, info => info.Item == item); return SpriteData[task.Icon]; }
 
     public bool CheckTaskComplete() { foreach (Task task in progressModel.tasks) { if (task.progress < task.target) { return false; } } return true; }
     public bool CheckTaskExist(string item) { return progressModel.tasks.Exists(task => { return task.item == item; }); }

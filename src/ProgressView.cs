@@ -85,8 +85,12 @@ public class ProgressView : View
             task.SetTarget(target);
             task.SetIcon(icon);
 
-            // Two tasks with the same item ID leave only the later view in the dictionary; the
-            // earlier one remains on screen but is never updated or destroyed.
+            // Two tasks with the same item ID keep only the later view; the earlier one goes.
+            TaskView earlier;
+            if (tasks.TryGetValue(itemID, out earlier))
+            {
+                Destroy(earlier.gameObject);
+            }
             tasks[itemID] = task;
         }
     }

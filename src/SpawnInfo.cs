@@ -77,7 +77,7 @@ public class SpawnInfo
 		{
 			ICondition condition = specialInfo.Condition;
 	
-			bool checkResult = condition.Check (items);
+			bool checkResult = condition != null && condition.Check (items);
 
 			if (checkResult)
 			{

@@ -103,6 +103,10 @@ public class UnitInfo
     {
         events = new Dictionary<string, UnitEvent>();
         JSONClass eventsNode = json["events"].AsObject;
+        if (eventsNode == null)
+        {
+            return;
+        }
         foreach (KeyValuePair<string, JSONNode> pair in eventsNode)
         {
             events[pair.Key] = new UnitEvent(pair.Value);

@@ -108,9 +108,9 @@ public class WinMenu : Menu {
 
 		for (int index = 0, length = skullExps.Length; index < length; index++) {
 			int skullExp = skullExps [index];
-			// Skull exp is divided by the range without subtracting minExp; e.g. min 0, max 200,
-			// skull 50 gives 0.25.
-			float value = (float)skullExp / (float)rangeExp;
+			// Skull exp is placed along the range from minExp; e.g. min 100, max 300, skull 150
+			// gives 0.25.
+			float value = (float)(skullExp - minExp) / (float)rangeExp;
 
 			// skulls must have at least as many entries as GetSkullExp returns.
 			skulls [index].SetExp (value);

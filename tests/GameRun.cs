@@ -87,9 +87,12 @@ public sealed class GameRun : IDisposable {
 
   /// <summary>
   /// A swipe right or down whose swap makes (or, with matching false, makes no) line of three,
-  /// the lowest first, as a player brings a key down.
+  /// the lowest first, as a player brings a key down: a line under the key (107) comes first.
   /// </summary>
   public static string FindSwap(int[][] board, bool matching) {
+    int keyY = Array.FindIndex(board, r => r.Contains(107));
+    int keyX = keyY < 0 ? -1 : Array.IndexOf(board[keyY], 107);
+    string found = null;
     for (int y = board.Length - 1; y >= 0; --y) {
       for (int x = 0; x < board[y].Length; ++x) {
         foreach ((int dx, int dy, string name) in new[] { (1, 0, "right"), (0, 1, "down") }) {
@@ -98,26 +101,31 @@ public sealed class GameRun : IDisposable {
           }
           int[][] swapped = board.Select(r => r.ToArray()).ToArray();
           (swapped[y][x], swapped[y + dy][x + dx]) = (swapped[y + dy][x + dx], swapped[y][x]);
-          if (HasLine(swapped) == matching) {
-            return "swipe " + x + " " + y + " " + name;
+          var lines = Lines(swapped).ToList();
+          if (lines.Any() == matching) {
+            found = found ?? "swipe " + x + " " + y + " " + name;
+            if (!matching || keyX < 0 || lines.Any(c => c.x == keyX && c.y > keyY)) {
+              return "swipe " + x + " " + y + " " + name;
+            }
           }
         }
       }
     }
-    return null;
+    return found;
   }
 
-  private static bool HasLine(int[][] board) {
+  private static System.Collections.Generic.IEnumerable<(int x, int y)> Lines(int[][] board) {
     for (int y = 0; y < board.Length; ++y) {
       for (int x = 0; x < board[y].Length; ++x) {
         int id = board[y][x];
-        if (x + 2 < board[y].Length && board[y][x + 1] == id && board[y][x + 2] == id
-          || y + 2 < board.Length && board[y + 1][x] == id && board[y + 2][x] == id) {
-          return true;
+        if (x + 2 < board[y].Length && board[y][x + 1] == id && board[y][x + 2] == id) {
+          yield return (x, y); yield return (x + 1, y); yield return (x + 2, y);
+        }
+        if (y + 2 < board.Length && board[y + 1][x] == id && board[y + 2][x] == id) {
+          yield return (x, y); yield return (x, y + 1); yield return (x, y + 2);
         }
       }
     }
-    return false;
   }
 
   /// <summary>

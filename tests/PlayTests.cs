@@ -53,7 +53,10 @@ public class PlayTests {
       game.Get<IMissionCommand>().UnlockAll();
       game.Run("tap GameMenu.DisplayPause", "tap PauseMenu.DisplayMap", "tap MissionView#1.OnPointerClick", "tap MissionMenu.DisplayGame", "wait 1",
         "tap TutorialView.OnPointerClick", "wait 0.5");
+      // A grenade combination makes the first hit a super attack.
+      game.Get<IResourceCommand>().AddTurn("combination_grenade", 1);
       game.Swipe("swipe 2 0 right");
+      Assert.DoesNotContain("Exception", game.Log.ToString());
       bool playerHit = false;
       int enemies = 0;
       for (int moves = 0; moves < 20 && !game.Get<IGameData>().CheckOver(); ++moves) {
@@ -83,6 +86,9 @@ public class PlayTests {
       IResourceData tally = game.Get<IResourceData>();
       Assert.Equal(new[] { MenuState.Win, MenuState.MoneyReward }, game.Scene.Screens.Take(2));
       Assert.Equal(tally.GetMoney().ToString(), game.Value("Win/moneyReward"));
+      // The first skull's mark stands at its exp along the bar from the mission's minimum: (40 - 20) / (300 - 20).
+      UnityEngine.Transform skull = UnityEngine.Engine.ActiveBehaviours().OfType<WinMenu>().First().transform.Find("skulls0");
+      Assert.Equal(20f / 280f, skull.GetComponent<UnityEngine.RectTransform>().anchorMin.x, 4);
       Assert.True(tally.GetSkull() > 0);
       Assert.Equal(money + tally.GetMoney() + 50, game.Get<IPlayerData>().GetMoney());
       Assert.Equal(tally.GetExp(), game.Get<IPlayerData>().GetExp());
