@@ -382,6 +382,7 @@ public class ArmorController : IArmorData, IArmorCommand, IArmorListener {
 
         var level = PlayerData.GetLevel();
         var armors = GetAllArmorIDs();
+        var unlocked = false;
 
         foreach(var armor in armors) {
 
@@ -391,11 +392,14 @@ public class ArmorController : IArmorData, IArmorCommand, IArmorListener {
                 // Adding the same ID again puts a duplicate in the list, and ViewNew then removes
                 // only one copy of it.
                 armorModel.unlockIDs.Add(armor);
+                unlocked = true;
             }
         }
 
         Save();
-        onUnlock(DataObject.Empty);
+        if (unlocked) {
+            onUnlock(DataObject.Empty);
+        }
     }
 
     private string GetDefault() {

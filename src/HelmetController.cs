@@ -408,6 +408,7 @@ public class HelmetController : IHelmetData, IHelmetCommand, IHelmetListener
     {
         int playerLevel = PlayerData.GetLevel();
         List<string> helmetIDList = GetAllHelmetIDs();
+        bool unlocked = false;
 
         foreach (string helmetID in helmetIDList)
         {
@@ -416,12 +417,16 @@ public class HelmetController : IHelmetData, IHelmetCommand, IHelmetListener
             if (playerLevel == requireLevel)
             {
                 helmetModel.unlockIDs.Add(helmetID);
+                unlocked = true;
             }
         }
 
-        // Saves and raises onUnlock even when nothing was marked new.
+        // Saves even when nothing was marked new; onUnlock is raised only when something was.
         Save();
-        onUnlockEvent(DataObject.Empty);
+        if (unlocked)
+        {
+            onUnlockEvent(DataObject.Empty);
+        }
     }
 
     // Helpers

@@ -15,12 +15,12 @@ public class SplashMenu : Menu
     }
 
     /// <summary>
-    /// Waits for the "Sprites" registry to finish loading asynchronously, checking once per frame,
-    /// then passes its sprites to SpriteData.
+    /// Waits for the "Sprites/SpriteRegistry" registry to finish loading asynchronously, checking
+    /// once per frame, then passes its sprites to SpriteData.
     /// </summary>
     private IEnumerator LoadingRoutine()
     {
-        var loading = Resources.LoadAsync<SpriteRegistry>("Sprites");
+        var loading = Resources.LoadAsync<SpriteRegistry>("Sprites/SpriteRegistry");
 
         while (!loading.isDone)
         {

@@ -266,8 +266,8 @@ public class TransportController : ITransportData, ITransportCommand, ITransport
             RemoveStats(transportModel.transportID);
 
             var removeData = new DataObject();
-            // onUnequip carries the incoming ID, not the one being replaced.
-            removeData.PutString("transportID", transportID);
+            // onUnequip carries the ID of the transport being replaced.
+            removeData.PutString("transportID", transportModel.transportID);
 
             if(onUnequip != null)
                 onUnequip(removeData);

@@ -471,6 +471,7 @@ public class WeaponController : IWeaponData, IWeaponCommand, IWeaponListener
     {
         var playerLevel = PlayerData.GetLevel();
         var weaponIDs = GetAllWeaponIDs();
+        var unlocked = false;
 
         foreach (var weaponID in weaponIDs)
         {
@@ -481,12 +482,16 @@ public class WeaponController : IWeaponData, IWeaponCommand, IWeaponListener
             if (playerLevel == weaponLevel)
             {
                 weaponModel.unlockIDs.Add(weaponID);
+                unlocked = true;
             }
         }
 
         Save();
-        // Fires on every level change, even when nothing was unlocked.
-        onUnlockEvent(DataObject.Empty);
+        // Fires only when a weapon was unlocked at this level.
+        if (unlocked)
+        {
+            onUnlockEvent(DataObject.Empty);
+        }
     }
 
     private string GetDefault()
