@@ -23,18 +23,19 @@ public class LocalizedText : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns an empty string when the Text component has not been found yet, such as before
-    /// Awake.
+    /// Finds the Text component first when Awake has not run yet, such as on an inactive object.
     /// </summary>
     private string ReadText()
     {
-        if (text != null)
-            return text.text;
-        return string.Empty;
+        if (text == null)
+            FindText();
+        return text.text;
     }
 
     private void WriteText(string text)
     {
+        if (this.text == null)
+            FindText();
         // A null value is ignored; this checks the argument, not the cached component.
         if (text != null)
             this.text.text = text;

@@ -50,10 +50,11 @@ public class UIPageIndicator : MonoBehaviour {
 				}
 			} 
 			else {
+				// Dots go from the end, so each index is still in the shrinking list.
 				for (int i = 0; i < Mathf.Abs(count); i++) {
-					Image image = pages[i] as Image;
+					Image image = pages[pages.Count - 1] as Image;
 					Destroy(image.gameObject);
-					pages.RemoveAt(i);
+					pages.RemoveAt(pages.Count - 1);
 				}
 			}
 		}

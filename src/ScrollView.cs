@@ -131,7 +131,8 @@ public class ScrollView : MonoBehaviour, IEndDragHandler
 
 	private float GetStep() {
 		int count = GetCount();
-		return 1f / (count - 1);
+		// A single page counts as one step, so page 0 stays at position 0.
+		return 1f / Mathf.Max(1, count - 1);
 	}
 
 	private float GetPosition() {
@@ -151,6 +152,7 @@ public class ScrollView : MonoBehaviour, IEndDragHandler
 			SelectPage(index);
 
 			IEnumerator routine = CenterRoutine(index);
+			StopAllCoroutines();
 			StartCoroutine(routine);
 		} 
 		else 
@@ -168,6 +170,7 @@ public class ScrollView : MonoBehaviour, IEndDragHandler
 			SelectPage(index);
 
 			IEnumerator routine = CenterRoutine(index);
+			StopAllCoroutines();
 			StartCoroutine(routine);
 		} 
 		else {
@@ -181,6 +184,7 @@ public class ScrollView : MonoBehaviour, IEndDragHandler
 		SelectPage(index);
 
 		IEnumerator routine = CenterRoutine(index);
+		StopAllCoroutines();
 		StartCoroutine(routine);
 	}
 

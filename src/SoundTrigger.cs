@@ -16,7 +16,8 @@ public class SoundTrigger : View, IPointerDownHandler, IPointerUpHandler, IPoint
 	public ISoundCommand SoundCommand { get; set; }
 
 	public void OnPointerClick(PointerEventData eventData) {
-		SoundTriggerType type = SoundTriggerType.OnPointerClick;
+		// OnPointerClick is 0, so it cannot be masked: a click plays only when no other trigger is set.
+		SoundTriggerType type = trigger;
 		if (type == SoundTriggerType.OnPointerClick) {
 			PlaySound();
 		}

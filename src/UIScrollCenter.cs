@@ -31,12 +31,13 @@ public class UIScrollCenter : MonoBehaviour, IEndDragHandler {
 	public Action<int> onCenter;
 
 	/// <summary>
-	/// Normalized distance between neighbouring pages; 4 children give 1/3.
+	/// Normalized distance between neighbouring pages; 4 children give 1/3, and one child counts
+	/// as one step so page 0 stays at position 0.
 	/// </summary>
 	private float Step {
 		get {
 			int count = scroll.content.childCount;
-			return 1f / (count - 1);
+			return 1f / Mathf.Max(1, count - 1);
 		}
 	}
 
@@ -59,15 +60,16 @@ public class UIScrollCenter : MonoBehaviour, IEndDragHandler {
 
 	public void RemoveChild(int index) {
 		Transform child = scroll.content.GetChild(index);
+		// Destroy is deferred, so the child leaves the content first and childCount and Step count
+		// only the pages that stay.
+		child.SetParent(null);
 		Destroy(child.gameObject);
 
 		if (pageIndicator != null) {
 			int count = scroll.content.childCount;
 			// Selects the previous page after removal, never below 0.
 			index = Mathf.Max(0, index - 1);
-			// Destroy is deferred, so childCount still includes the removed child. Subtracting one
-			// gives the new count.
-			pageIndicator.Count = count - 1;
+			pageIndicator.Count = count;
 			Center(index);
 		}
 	}
@@ -86,6 +88,7 @@ public class UIScrollCenter : MonoBehaviour, IEndDragHandler {
 			pageIndicator.Count = count - 1;
 			pageIndicator.Page = 0;
 			scroll.horizontalNormalizedPosition = 0;
+			this.index = 0;
 			onCenter(0);
 		}
 	}
@@ -149,6 +152,7 @@ public class UIScrollCenter : MonoBehaviour, IEndDragHandler {
 		index = Mathf.Max(0, index);
 
 		// The target page is read from the index field, not passed in.
+		StopCoroutine("CenterRoutine");
 		StartCoroutine("CenterRoutine");
 	}
 
@@ -156,11 +160,13 @@ public class UIScrollCenter : MonoBehaviour, IEndDragHandler {
 		index++;
 		index = Mathf.Min(scroll.content.childCount - 1, index);
 
+		StopCoroutine("CenterRoutine");
 		StartCoroutine("CenterRoutine");
 	}
 
 	private void Center() { 
 		index = Index;
+		StopCoroutine("CenterRoutine");
 		StartCoroutine("CenterRoutine");
 	}
 

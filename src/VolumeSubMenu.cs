@@ -63,6 +63,13 @@ public class VolumeSubMenu : SubMenu
         MusicListener.onMute += OnMusicMute;
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        SoundListener.onMute -= OnSoundMute;
+        MusicListener.onMute -= OnMusicMute;
+    }
+
     private void OnSoundMute()
     {
         // The on and off icons are always set as opposites from one stored value.

@@ -46,6 +46,20 @@ public class ShopTests {
       game.Run("tap HelmetMenu.Sell");
       Assert.False(game.Get<IHelmetData>().CheckOwned("helmet_1"));
       Assert.Equal(money + 50, player.GetMoney());
+
+      // The list's scroll stays on a page that is there: with one page left, and after the last of
+      // three pages is sold.
+      UnityEngine.UI.ScrollRect scroll = UnityEngine.Engine.ActiveBehaviours().OfType<HelmetMenu>().First().GetComponentsInChildren<UnityEngine.UI.ScrollRect>()[0];
+      game.Flick<HelmetMenu>();
+      Assert.Equal(0f, scroll.horizontalNormalizedPosition);
+      game.Get<IPlayerCommand>().AddMoney(1000);
+      game.Get<IHelmetCommand>().Buy("helmet_1");
+      game.Get<IHelmetCommand>().Buy("helmet_2");
+      game.Flick<HelmetMenu>();
+      game.Flick<HelmetMenu>();
+      game.Run("tap HelmetMenu.Unequip", "tap HelmetMenu.Sell");
+      Assert.Equal(1f, scroll.horizontalNormalizedPosition);
+      Assert.Equal("Helmet 1", game.Value("Helmet/title"));
     }
   }
 

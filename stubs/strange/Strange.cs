@@ -188,6 +188,9 @@ namespace strange.extensions.mediation.impl {
     protected virtual void Awake() {
     }
 
+    protected virtual void OnDestroy() {
+    }
+
     /// <summary>Injected by the context of the context view above, else by the first context.</summary>
     protected virtual void Start() {
       if (registeredWithContext) {
