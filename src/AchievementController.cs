@@ -112,10 +112,14 @@ public class AchievementController : IAchievementCommand, IAchievementListener, 
 
     /// <summary>
     /// Stamping today's date on backgrounding means a session that runs past midnight still counts
-    /// for the later day.
+    /// for the later day, which continues the streak when the last stamp was the day before.
     /// </summary>
     private void OnAppWendBackground()
     {
+        if (DateTime.UtcNow.Date - new TimeSpan(1, 0, 0, 0) == achievementModel.LastDateEntered.Value)
+        {
+            achievementModel.DaysPlayedInRowCounter.Value += 1;
+        }
         achievementModel.LastDateEntered.Value = DateTime.UtcNow.Date;
     }
 

@@ -99,7 +99,7 @@ public class AdController : IAdCommand, IAdData, IAdListener
         adsInfo = ConfigData.GetAdsInfo();
         GameListener.onFinish += OnGameFinished;
 
-        Advertisement.Initialize(adsInfo.UnityAdsIOS, true);
+        Advertisement.Initialize(adsInfo.UnityAdsIOS, UnityEngine.Debug.isDebugBuild);
         Chartboost.cacheInterstitial(homeInterstitialLocation);
         Chartboost.cacheInterstitial(levelCompletedInterstitialLocation);
         Chartboost.cacheInterstitial(levelFailedInterstitialLocation);

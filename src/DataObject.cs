@@ -139,10 +139,10 @@ public class DataObject : IDataObject
 	}
 
 	/// <summary>
-	/// This method stores nothing; GetFloatArray only sees arrays written through the indexer or
-	/// PutData.
+	/// Stores the array for GetFloatArray under the same key.
 	/// </summary>
-	public void PutFloatArray(string key, float value){ 
+	public void PutFloatArray(string key, float[] value){ 
+		this [key] = value;
 	}
 
 	/**
@@ -169,7 +169,7 @@ public class DataObject : IDataObject
 	/**
 	 * Записать массив длинных целочисленных типов.
 	 * */
-	public void GetLongArray(string key, long[] value){
+	public void PutLongArray(string key, long[] value){
 		this [key] = value;
 	}
 

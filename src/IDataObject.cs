@@ -27,13 +27,13 @@ public interface IDataObject
     void PutFloat(string key, float value);
     float GetFloat(string key);
 
-    void PutFloatArray(string key, float value);
+    void PutFloatArray(string key, float[] value);
     float[] GetFloatArray(string key);
 
     void PutLong(string key, long value);
     long GetLong(string key);
 
-    void GetLongArray(string key, long[] value);
+    void PutLongArray(string key, long[] value);
     long[] GetLongArray(string key);
 
     void PutDouble(string key, double value);

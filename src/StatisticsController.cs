@@ -411,7 +411,7 @@ public class StatisticsController : IStatisticsCommand {
         // to grant fuel.
         string transactionName = chests > 0 ? "IAP_CHEST" : "IAP_FUEL";
         eb.AddParam("transactionName", transactionName);
-        eb.AddParam("transactionType", transactionName);
+        eb.AddParam("transactionType", "PURCHASE");
 
         eb.AddParam("transactorID", PurchaseData.TransactorID);
         eb.AddParam("transactionID", PurchaseData.TransactionID);

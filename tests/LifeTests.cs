@@ -161,6 +161,9 @@ public class LifeTests {
     using (GameRun game = new GameRun()) {
       IApplicationEventData sessions = game.Get<IApplicationEventData>();
       Assert.Equal(1, sessions.SessionNumber);
+      // The engine may send a resume at the start, with no pause before it.
+      UnityEngine.Engine.Pause(false);
+      Assert.Equal(1, sessions.SessionNumber);
       game.Run("background 0.1");
       Assert.Equal(1, sessions.SessionNumber);
 

@@ -40,6 +40,7 @@ public class ServiceTests {
     using (GameRun game = new GameRun()) {
       game.Run("tap MainMenu.DisplayShelter");
       Assert.Contains("[Chartboost] showInterstitial Home Screen", game.Log.ToString());
+      Assert.Contains("[UnityAds] Initialize ios_game_id\n", game.Log.ToString());
       game.Run("tap MissionMenu.DisplayMap", "tap MapMenu.DisplayIAP");
       int vimers = game.Get<IPlayerData>().GetVimers();
       game.Run("tap RewardedVideoSubmenu.OnPlayRewardedVideoBottomPressed", "wait 0.5");

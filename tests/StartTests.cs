@@ -32,7 +32,7 @@ public class StartTests {
 
   [Fact]
   public void ServerConfigIsCachedAndServedAtTheNextStartUnlessItMissesAKey() {
-    foreach ((string leftOut, string fuel) in new[] { (null, "7"), ("refuel.json", "2") }) {
+    foreach ((string leftOut, string fuel) in new[] { (null, "7"), ("refuel.json", "2"), ("upgrades.json", "2") }) {
       string folder = ServerData(leftOut);
       using (GameRun game = new GameRun(folder)) {
         game.Run("tap MainMenu.DisplayShelter");

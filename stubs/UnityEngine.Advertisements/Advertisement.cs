@@ -19,7 +19,7 @@ namespace UnityEngine.Advertisements {
 
     public static void Initialize(string appId, bool testMode) {
       isInitialized = true;
-      Debug.Log("[UnityAds] Initialize " + appId);
+      Debug.Log("[UnityAds] Initialize " + appId + (testMode ? " testMode" : ""));
     }
 
     public static bool IsReady(string placementId) {

@@ -238,6 +238,9 @@ namespace UnityEngine {
     public static void LogError(object message) { Output("Error: " + message); }
     public static void LogError(object message, Object context) { LogError(message); }
     public static void LogException(Exception exception) { Output("Exception: " + exception); }
+
+    /// <summary>The host plays a release player, not a development build.</summary>
+    public static bool isDebugBuild { get { return false; } }
   }
 
   public enum RuntimePlatform {

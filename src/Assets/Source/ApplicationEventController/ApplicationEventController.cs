@@ -57,6 +57,9 @@ namespace Assets.Source.ApplicationEventController
         public void Init()
         {
             scriptableData = new ScriptableObjectWrapper<ApplicationEventScriptableData>();
+            // The launch counts as the last time the app went on, so a resume that the engine
+            // sends at the start, with no pause before it, starts no second session.
+            dateTurnOff = DateTime.UtcNow;
             NewSession();
         }
 

@@ -51,8 +51,7 @@ namespace Assets.Source.Configuration
 
         /// <summary>
         /// CacheProvider validates stored data against this list, so adding a key here makes any
-        /// cached copy that lacks it invalid. WowConfigurationKey appears twice, and checking it
-        /// twice does not change the outcome. UpgradeConfigurationKey is not in the list.
+        /// cached copy that lacks it invalid.
         /// </summary>
         public static readonly List<string> ConfigKeys = new List<string>
         {            
@@ -74,7 +73,7 @@ namespace Assets.Source.Configuration
             SpawnConfigurationKey,
             MatchPatternConfigurationKey,
             TipPatternConfigurationKey,
-            WowConfigurationKey,
+            UpgradeConfigurationKey,
             WowConfigurationKey,
             EffectConfigurationKey,
             PurchaseConfigurationKey,
