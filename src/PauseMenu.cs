@@ -165,8 +165,8 @@ public class PauseMenu : Menu
         {
             SkullView skull = skulls[i];
             // This is the threshold's distance from min as a fraction of the max-min span: 400
-            // with min 100 and max 600 gives 0.6. If min equals max this is a float division by zero, which gives
-            // infinity or NaN instead of throwing.
+            // with min 100 and max 600 gives 0.6. If min equals max this is a float division by
+            // zero, which gives infinity or NaN instead of throwing.
             float skullExp = ((float)(skullExps[i] - minReward)) / ((float)bound);
 
             skull.SetExp(skullExp);

@@ -163,11 +163,11 @@ public class PlayerView : MonoBehaviour
                 // renderers and not other objects sharing the asset.
                 foreach (Material elementMaterial in elementRenderer.materials)
                 {
-                    var hasIntencityProperty = elementMaterial != null && elementMaterial.HasProperty(IntencityParameter);
                     var notContains = !allSharedMaterials.Contains(elementMaterial);
 
                     if (elementMaterial != null)
                     {
+                        var hasIntencityProperty = elementMaterial.HasProperty(IntencityParameter);
                         if (hasIntencityProperty)
                         {
                             if (notContains)

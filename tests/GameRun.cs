@@ -103,10 +103,11 @@ public sealed class GameRun : IDisposable {
           (swapped[y][x], swapped[y + dy][x + dx]) = (swapped[y + dy][x + dx], swapped[y][x]);
           var lines = Lines(swapped).ToList();
           if (lines.Any() == matching) {
-            found = found ?? "swipe " + x + " " + y + " " + name;
+            string swipe = "swipe " + x + " " + y + " " + name;
             if (!matching || keyX < 0 || lines.Any(c => c.x == keyX && c.y > keyY)) {
-              return "swipe " + x + " " + y + " " + name;
+              return swipe;
             }
+            found = found ?? swipe;
           }
         }
       }
